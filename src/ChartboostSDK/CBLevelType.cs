@@ -1,0 +1,12 @@
+namespace ChartboostSDK {
+	/// <summary>
+	/// Values start at 1, so CURRENT_AREA is 2 and OTHER_NONSEQUENTIAL is 5.
+	/// </summary>
+	public enum CBLevelType {
+		HIGHEST_LEVEL_REACHED = 1,
+		CURRENT_AREA,
+		CHARACTER_LEVEL,
+		OTHER_SEQUENTIAL,
+		OTHER_NONSEQUENTIAL
+	}
+}

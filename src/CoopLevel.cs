@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct CoopLevel {
+	public int starsRequired;
+
+	public mCoopLevelSettings level;
+}

@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public struct CoopUnit {
+	public mPlayerUnit unit;
+}

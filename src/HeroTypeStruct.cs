@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public struct HeroTypeStruct {
+	public HeroType heroType;
+}

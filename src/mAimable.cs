@@ -1,0 +1,4 @@
+public interface mAimable
+{
+    void setAim(float value);
+}

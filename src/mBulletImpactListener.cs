@@ -1,0 +1,4 @@
+public interface mBulletImpactListener
+{
+    void impact();
+}

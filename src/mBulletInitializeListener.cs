@@ -1,0 +1,4 @@
+public interface mBulletInitializeListener
+{
+    void initialize();
+}

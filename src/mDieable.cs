@@ -1,0 +1,4 @@
+public interface mDieable
+{
+    void die();
+}

@@ -1,0 +1,4 @@
+public interface mJumpable
+{
+    void jumpUp(bool on);
+}

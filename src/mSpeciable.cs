@@ -1,0 +1,4 @@
+public interface mSpeciable
+{
+    void doSpecialAbility();
+}
