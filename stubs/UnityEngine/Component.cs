@@ -1,0 +1,191 @@
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: messages found by name,
+// coroutines and Invoke on simulated time.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject gameObjectRef;
+		internal bool awoken;
+		internal bool started;
+
+		public GameObject gameObject { get { return gameObjectRef; } }
+		public Transform transform { get { return gameObjectRef.transform; } }
+		public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
+		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
+
+		public bool CompareTag(string t) { return gameObjectRef.tag == t; }
+		public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
+		public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
+		public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
+		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool enabledFlag = true;
+
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value) return;
+				enabledFlag = value;
+				if (gameObjectRef != null && gameObjectRef.activeInHierarchy && awoken)
+					sendMessage(this, value ? "OnEnable" : "OnDisable");
+			}
+		}
+
+		public bool isActiveAndEnabled { get { return enabledFlag && gameObjectRef != null && gameObjectRef.activeInHierarchy; } }
+
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+		internal static MethodInfo find(Type type, string name)
+		{
+			var key = (type, name);
+			if (methods.TryGetValue(key, out MethodInfo m)) return m;
+			for (Type t = type; t != null && m == null; t = t.BaseType)
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
+			methods[key] = m;
+			return m;
+		}
+
+		internal static bool has(object target, string name) { return find(target.GetType(), name) != null; }
+
+		internal static object sendMessage(object target, string name, params object[] args)
+		{
+			MethodInfo m = find(target.GetType(), name);
+			if (m == null) return null;
+			int n = m.GetParameters().Length;
+			try
+			{
+				return m.Invoke(target, n == 0 ? null : args.Take(n).ToArray());
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				return null;
+			}
+		}
+	}
+
+	public class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal object waitingOn;
+		internal float resumeAt;
+		internal bool done;
+		internal IEnumerator routine;
+		internal string methodName;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal List<Coroutine> coroutines = new List<Coroutine>();
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			Coroutine c = new Coroutine { owner = this, routine = routine };
+			c.stack.Push(routine);
+			coroutines.Add(c);
+			World.advance(c);
+			return c;
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			Coroutine c = StartCoroutine((IEnumerator)sendMessage(this, methodName));
+			c.methodName = methodName;
+			return c;
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null) { routine.done = true; coroutines.Remove(routine); }
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) StopCoroutine(c);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) StopCoroutine(c);
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in coroutines.ToList()) StopCoroutine(c);
+		}
+
+		public void Invoke(string methodName, float time) { World.addInvoke(this, methodName, time, -1); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.addInvoke(this, methodName, time, repeatRate); }
+
+		public void CancelInvoke() { World.cancelInvoke(this, null); }
+
+		public void CancelInvoke(string methodName) { World.cancelInvoke(this, methodName); }
+
+		public bool IsInvoking(string methodName) { return World.isInvoking(this, methodName); }
+
+		public bool IsInvoking() { return World.isInvoking(this, null); }
+	}
+
+	public class YieldInstruction { }
+
+	public class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public class WaitForSecondsRealtime : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSecondsRealtime(float time) { seconds = time; }
+	}
+
+	public class WaitForEndOfFrame : YieldInstruction { }
+
+	public class WaitForFixedUpdate : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public class WaitUntil : CustomYieldInstruction
+	{
+		Func<bool> predicate;
+		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+		public override bool keepWaiting { get { return !predicate(); } }
+	}
+
+	public class WaitWhile : CustomYieldInstruction
+	{
+		Func<bool> predicate;
+		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+		public override bool keepWaiting { get { return predicate(); } }
+	}
+}

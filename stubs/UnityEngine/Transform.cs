@@ -1,0 +1,135 @@
+// Stand-in for UnityEngine.Transform and RectTransform: position, rotation and scale in a hierarchy.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform parentRef;
+		internal List<Transform> children = new List<Transform>();
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Transform parent { get { return parentRef; } set { SetParent(value); } }
+
+		public Transform root { get { Transform t = this; while (t.parentRef != null) t = t.parentRef; return t; } }
+
+		public int childCount { get { return children.Count; } }
+
+		public Transform GetChild(int index) { return children[index]; }
+
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+
+		public void SetParent(Transform p) { SetParent(p, true); }
+
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
+			bool wasActive = gameObject.activeInHierarchy;
+			if (parentRef != null) parentRef.children.Remove(this);
+			parentRef = p;
+			if (p != null) p.children.Add(this);
+			if (worldPositionStays)
+			{
+				position = pos; rotation = rot;
+				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+				localScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
+			}
+			bool isActive = gameObject.activeInHierarchy;
+			if (wasActive && !isActive) { gameObject.activeSelfFlag = true; }
+			if (!wasActive && isActive) World.activate(gameObject);
+		}
+
+		internal void SetParentQuiet(Transform p)
+		{
+			parentRef = p;
+			p.children.Add(this);
+		}
+
+		static float div(float a, float b) { return b == 0 ? a : a / b; }
+
+		public Vector3 position
+		{
+			get { return parentRef == null ? localPosition : parentRef.TransformPoint(localPosition); }
+			set { localPosition = parentRef == null ? value : parentRef.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return parentRef == null ? localRotation : parentRef.rotation * localRotation; }
+			set { localRotation = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+		public Vector3 lossyScale
+		{
+			get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); }
+		}
+
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 v = Quaternion.Inverse(rotation) * (p - position);
+			Vector3 s = lossyScale;
+			return new Vector3(div(v.x, s.x), div(v.y, s.y), div(v.z, s.z));
+		}
+
+		public void Translate(Vector3 v) { position += rotation * v; }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+
+		public Transform Find(string n)
+		{
+			Transform t = this;
+			foreach (string part in n.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.gameObject.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+
+		public void DetachChildren()
+		{
+			foreach (Transform c in children.ToList()) c.SetParent(null);
+		}
+
+		public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
+		public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(0, this); } }
+		public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(System.Math.Min(i, parentRef.children.Count), this); } }
+		public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
+	}
+
+	public class RectTransform : Transform
+	{
+		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+		public Vector2 anchoredPosition;
+		public Vector2 sizeDelta = new Vector2(100, 100);
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 offsetMin;
+		public Vector2 offsetMax;
+
+		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+
+		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
+		{
+			if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
+		}
+
+		public enum Axis { Horizontal, Vertical }
+	}
+}

@@ -1,0 +1,185 @@
+// Stand-in for Unity's UI (UnityEngine.UI), events and event systems: component state only.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+	public class Canvas : Behaviour
+	{
+		public Camera worldCamera;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		public RenderMode renderMode;
+		public bool overrideSorting;
+	}
+
+	public class CanvasGroup : Behaviour
+	{
+		public float alpha = 1f;
+		public bool interactable = true;
+		public bool blocksRaycasts = true;
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+	public class UnityEventBase
+	{
+		/// <summary>The persistent (inspector) and runtime listeners alike.</summary>
+		protected List<Delegate> listeners = new List<Delegate>();
+		public void RemoveAllListeners() { listeners.Clear(); }
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		public void AddListener(UnityAction call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+		public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+	public class BaseEventData { }
+	public class PointerEventData : BaseEventData { public Vector2 position; }
+	public interface IEventSystemHandler { }
+	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public class EventSystem : UIBehaviour { public static EventSystem current; }
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.EventSystems;
+
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+		public Material material;
+		public bool raycastTarget = true;
+		public RectTransform rectTransform { get { return (RectTransform)transform; } }
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+		public int fontSize = 14;
+		public bool resizeTextForBestFit;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite;
+		public Sprite overrideSprite;
+		public float fillAmount = 1f;
+		public bool preserveAspect;
+		public Type type;
+	}
+
+	public class RawImage : MaskableGraphic { public Texture texture; }
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable = true;
+		public Graphic targetGraphic;
+		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+		public bool IsInteractable() { return interactable && enabled; }
+	}
+
+	public class Button : Selectable
+	{
+		[Serializable] public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged = new ToggleEvent();
+		public ToggleGroup group;
+		bool on;
+		public bool isOn
+		{
+			get { return on; }
+			set
+			{
+				if (on == value) return;
+				on = value;
+				if (on && group != null) group.notify(this);
+				onValueChanged.Invoke(on);
+			}
+		}
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		public bool allowSwitchOff;
+		internal void notify(Toggle t)
+		{
+			foreach (Toggle other in FindObjectsOfType<Toggle>()) if (other != t && other.group == this) other.isOn = false;
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		public SliderEvent onValueChanged = new SliderEvent();
+		public float minValue;
+		public float maxValue = 1f;
+		float current;
+		public float value
+		{
+			get { return current; }
+			set
+			{
+				float v = Mathf.Clamp(value, minValue, maxValue);
+				if (v == current) return;
+				current = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+	}
+
+	public class ContentSizeFitter : UIBehaviour
+	{
+		public enum FitMode { Unconstrained, MinSize, PreferredSize }
+		public FitMode horizontalFit;
+		public FitMode verticalFit;
+		public void SetLayoutHorizontal() { }
+		public void SetLayoutVertical() { }
+	}
+
+	public class LayoutElement : UIBehaviour
+	{
+		public float preferredWidth = -1;
+		public float preferredHeight = -1;
+		public float minWidth = -1;
+		public float minHeight = -1;
+		public bool ignoreLayout;
+	}
+
+	public class BaseMeshEffect : UIBehaviour { }
+	public class Shadow : BaseMeshEffect { public Color effectColor; public Vector2 effectDistance; }
+	public class Outline : Shadow { }
+}
