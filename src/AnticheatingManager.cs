@@ -37,7 +37,7 @@ public class AnticheatingManager : Singleton<AnticheatingManager> {
     }
 
     private void skirmishStarted(bool arg1, bool arg2) {
-        if(MoneyManager.instance.getMoney() > 1000){
+        if(mMoneyManager.instance.getMoney() > 1000){
             ban();
         }
     }
@@ -55,9 +55,9 @@ public class AnticheatingManager : Singleton<AnticheatingManager> {
     }
 
     private void checkUnusualLevels() {
-        if(Singleton<UserProgressManager>.Instance.getTimePlayed() <= 72000 && !Singleton<IAPManager>.Instance.IAP_HAS_SPENT.getBool()) {
+        if(Singleton<mUserProgressManager>.Instance.getTimePlayed() <= 72000 && !Singleton<IAPManager>.Instance.IAP_HAS_SPENT.getBool()) {
             foreach(Unit unit in UnitsSettings.getSettings().getUnits()) {
-                if(Singleton<UserProgressManager>.Instance.getUnitLevel(unit.unit.UnitId) == 9) {
+                if(Singleton<mUserProgressManager>.Instance.getUnitLevel(unit.unit.UnitId) == 9) {
                     ban();
                 }
             }
@@ -69,14 +69,14 @@ public class AnticheatingManager : Singleton<AnticheatingManager> {
 
         MainMenuNavigator.banned = true;
 
-        if (MainSceneManager.getCurrentBuildIndex() != 0) {
+        if (mSceneManager.getCurrentBuildIndex() != 0) {
 
             if (ConnectionController.getInstance() != null) {
                 ConnectionController.getInstance().LeaveRoomAndCancelMatchmaking(false);
                 ConnectionController.getInstance().exit();
             }
 
-            MainSceneManager.changeScene(0);
+            mSceneManager.changeScene(0);
         }
 
         try {

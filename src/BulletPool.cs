@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,6 +27,36 @@ public class BulletPool {
 		GameObject newPoint = GameObject.Instantiate(this.model);
 		this.objects.Add(newPoint);
 		return newPoint;
+	}
+
+}
+
+public class BulletPool<T> where T : Component {
+
+	private T model;
+	private Action<T> onCreated;
+	private List<T> objects;
+
+	public BulletPool(T model, Action<T> onCreated) {
+		this.model = model;
+		this.onCreated = onCreated;
+		this.objects = new List<T>();
+	}
+
+	public T getBullet() {
+		foreach (T bullet in this.objects) {
+			if (!bullet.gameObject.activeInHierarchy) {
+				bullet.gameObject.SetActive(true);
+				return bullet;
+			}
+		}
+		T newBullet = GameObject.Instantiate(this.model);
+		newBullet.gameObject.SetActive(true);
+		this.objects.Add(newBullet);
+		if (onCreated != null) {
+			onCreated(newBullet);
+		}
+		return newBullet;
 	}
 
 }

@@ -46,10 +46,10 @@ public class CoinsMissingDialog : MonoBehaviour
     {
         if (coinsOrDna)
         {
-            SceneNavigator.Instance.GoToShopCoins();
+            mSceneNavigator.Instance.GoToShopCoins();
         } else
         {
-            SceneNavigator.Instance.GoToShopDna();
+            mSceneNavigator.Instance.GoToShopDna();
         }
 
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "Attack", menuName = "Quest/Enemy kill")]
-public class EnemyKilledQuest : Quest
+public class EnemyKilledQuest : mQuest
 {
     /// <summary>
     /// Kills in both co-op and singleplayer count.

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "Cooperation", menuName = "Quest/Play coop with friend")]
-public class FriendCoopMissionQuest : Quest
+public class FriendCoopMissionQuest : mQuest
 {
     /// <summary>
     /// Set by the last matchmaking action: a random search clears it, an invite or an accepted

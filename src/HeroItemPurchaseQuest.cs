@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "Mission", menuName = "Quest/Purchase hero item")]
-public class HeroItemPurchaseQuest : Quest
+public class HeroItemPurchaseQuest : mQuest
 {
     private const string QUEST_ALREADY_COMPLETED = "yui31";
     public override void startTracking(System.Action onQuestCompleted)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class JoystickCooldownController : ButtonCooldownController
+public class JoystickCooldownController : mButtonCooldownController
 {
     [SerializeField] protected Image stickImage;
     

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class JuggernautCloneController : CloneController
+public class JuggernautCloneController : mCloneController
 {
     [SerializeField] private GameObject juggernautGun;
     

@@ -1,5 +1,5 @@
 [System.Serializable]
-public class JuggernautGunRotationRecord : UnitRecord
+public class JuggernautGunRotationRecord : mUnitRecord
 {
     private float rotation;
     
@@ -12,7 +12,7 @@ public class JuggernautGunRotationRecord : UnitRecord
     /// The cast throws if this record is applied to a clone that is not a
     /// JuggernautCloneController.
     /// </summary>
-    public override void applyRecord(CloneController clone)
+    public override void applyRecord(mCloneController clone)
     {
         ((JuggernautCloneController) clone).setJuggernautGunRotation(rotation);
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class JuggernautShootingController : UnitShootingManager
+public class JuggernautShootingController : mUnitShootingManager
 {
     [SerializeField] private Transform secondShootplace;
     [SerializeField] private AimedUnitBulletController secondBulletPrefab;

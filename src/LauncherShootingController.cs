@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LauncherShootingController : mNetworkBehaviour, NewShootTargetListener, ISetEnemy, Dieable, IUnitLevelScalable {
+public class LauncherShootingController : mNetworkBehaviour, mNewShootTargetListener, ISetEnemy, Dieable, IUnitLevelScalable {
 	private GameObject target;
 
 	[SerializeField]
@@ -38,7 +38,7 @@ public class LauncherShootingController : mNetworkBehaviour, NewShootTargetListe
 		bulletPool.getBullet().initialiseGuidedBullet(shootPlace, target, targetPlace);
 	}
 
-	public void newTarget(ShootableTarget target) {
+	public void newTarget(mShootingTarget target) {
 		if (target == null) {
 			newTarget((GameObject)null);
 		} else {

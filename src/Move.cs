@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// One recorded step: type 0 is a position, 1 a shot, and 20 a rotation kept in position.
+/// One recorded step: type 0 is a position, any other a unitActions value, and 20 a rotation kept in position.
 /// </summary>
 public class Move   {
 
-	public int type;//0-position, 1-shoot
+	public int type;//0-position, else unitActions
 	public float time;
 	public Vector3 position;
 	/// <summary>

@@ -20,7 +20,7 @@ public class MultiplayerVictoryConditions : VictoryConditions {
 	}
 
 	protected override void init(){
-		type = LevelSettings.LevelType.DESTROY_MACHINE;
+		type = mCoopLevelSettings.LevelType.DESTROY_MACHINE;
 	}
 
 	protected override void win(){

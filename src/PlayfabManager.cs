@@ -170,7 +170,7 @@ public class PlayfabManager : Singleton<PlayfabManager> {
 
         PlayFabClientAPI.LoginWithGoogleAccount(new LoginWithGoogleAccountRequest() {
             CreateAccount = true,
-            ServerAuthCode = Singleton<GPGSManager>.Instance.getAuthCode()
+            ServerAuthCode = Singleton<mGPGSManager>.Instance.getAuthCode()
         }, loginSuccess, loginError);
     }
 
@@ -266,7 +266,7 @@ public class PlayfabManager : Singleton<PlayfabManager> {
             onLoggedIn();
         }
 
-        Singleton<GameSavingManager>.Instance.doRecover();
+        Singleton<mGameSavingManager>.Instance.doRecover();
         Singleton<PlayerRewardingManager>.Instance.checkForRewards();
     }
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SniperUnitShootingController : AimedCooldownedShootingManager {
+public class SniperUnitShootingController : mAimedCooldownedShootingManager {
 
 	private ushort successfulHits;
 

@@ -262,7 +262,7 @@ public class TapjoyManager : Singleton<TapjoyManager> {
     {
         if (placement == AppLaunchPlacement)
         {
-            if (MainSceneManager.getCurrentBuildIndex() == 0)
+            if (mSceneManager.getCurrentBuildIndex() == 0)
                 placement.ShowContent();
         }
     }

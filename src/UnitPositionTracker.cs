@@ -42,4 +42,8 @@ public class UnitPositionTracker : MonoBehaviour {
 			GameController.instance.currentRecord.addMove (new Move(type, time,transform.position,flt));
 		}
 	}
+
+	public static class TrackedFloat {
+		public const int AimAngle = unitActions.setAimingAngle;
+	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class mAimedCooldownedShootingManager : mUnitCooldownedShootingManager, Aimable {
+public class mAimedCooldownedShootingManager : mUnitCooldownedShootingManager, mAimable {
 
     private mSynchronizedValue<float> aimAngle;
     private float currentAim;

@@ -3,6 +3,8 @@ public class mBoughtItemsManager : Singleton<mBoughtItemsManager>
     private const string UNIT_SAVE_PREFIX = "jntka";
     private const string ITEM_SAVE_PREFIX = "jntká";
     private const string HERO_SAVE_PREFIX = "jntkä";
+
+    public static System.Action<int> onUnitPurchased;
     
     /// <summary>
     /// Unit 1 is always unlocked without a saved flag.

@@ -6,17 +6,17 @@ public class mButtonCooldownController : MonoBehaviour {
     [SerializeField]
     private Button button;
     [SerializeField]
-    private Image image;
+    protected Image image;
 
-    private bool isOnCooldown = false;
+    protected bool isOnCooldown = false;
 
-    private float cooldownTime;
-    private float currentCooldownTIme;
+    protected float cooldownTime;
+    protected float currentCooldownTIme;
 
     /// <summary>
     /// Disables the button for time seconds while the image fills from 0 to 1.
     /// </summary>
-    public void showCooldown(float time)
+    public virtual void showCooldown(float time)
     {
         button.interactable = false;
 
@@ -27,7 +27,7 @@ public class mButtonCooldownController : MonoBehaviour {
         image.fillAmount = 0;
     }
 
-    private void hideCooldown()
+    protected virtual void hideCooldown()
     {
         button.interactable = true;
 

@@ -224,7 +224,7 @@ public class mCoopLevelDetailController : MonoBehaviour {
 
 	public void playWithInvitedPlayer(){
 		FriendsSelectionController.selectionCallback += inviteFriend;
-		SceneNavigator.Instance.showFriendSelection();
+		mSceneNavigator.Instance.showFriendSelection();
 	}
 
 	/// <summary>

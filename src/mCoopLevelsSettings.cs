@@ -28,7 +28,7 @@ public class mCoopLevelsSettings : ScriptableObject {
 	}
 
 	public static mCoopLevelSettings getCurrentLevelSettings() {
-		return getSettings().getLevel(MainSceneManager.getCurrentBuildIndex());
+		return getSettings().getLevel(mSceneManager.getCurrentBuildIndex());
 	}
 
 }

@@ -71,6 +71,11 @@ public class mGPGSManager : Singleton<mGPGSManager>
 
     }
 
+    public string getAuthCode()
+    {
+        return PlayGamesPlatform.Instance.GetServerAuthCode();
+    }
+
     public void OpenSavedGame()
     {
         ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;

@@ -20,7 +20,7 @@ public class mMissionCompletedDialogController : MonoBehaviour {
     /// </summary>
     public void setup(float time, int clonesUsed) {
         gameObject.SetActive(true);
-        bool newHighscore = mCoopLevelsProgressManager.getClonesRecord(MainSceneManager.getCurrentBuildIndex()) ==0 || mCoopLevelsProgressManager.getClonesRecord(MainSceneManager.getCurrentBuildIndex()) > clonesUsed;
+        bool newHighscore = mCoopLevelsProgressManager.getClonesRecord(mSceneManager.getCurrentBuildIndex()) ==0 || mCoopLevelsProgressManager.getClonesRecord(mSceneManager.getCurrentBuildIndex()) > clonesUsed;
         if (newHighscore) {
             messageText.text = "New highscore!";
         }
@@ -28,7 +28,7 @@ public class mMissionCompletedDialogController : MonoBehaviour {
             messageText.text = "Good job!";
 
         }
-        int coins = mCoopLevelsProgressManager.trackLevelCompleted(MainSceneManager.getCurrentBuildIndex(), clonesUsed);
+        int coins = mCoopLevelsProgressManager.trackLevelCompleted(mSceneManager.getCurrentBuildIndex(), clonesUsed);
         // With no coins earned, the coin drop is hidden by scaling it to zero.
         if (coins == 0) {
             coinsDrop.transform.localScale = new Vector2(0, 0);

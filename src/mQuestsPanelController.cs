@@ -119,7 +119,7 @@ public class mQuestsPanelController : mPanelNavigator
 
     public void newQuestVideo()
     {
-        Singleton<mAdsManager>.Instance.showActionIncentivizedVideoAd(newQuest);
+        Singleton<AdsManager>.Instance.showActionIncentivizedVideoAd(newQuest);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class mQuestsPanelController : mPanelNavigator
     {
         if (newQuestButton != null)
         {
-            newQuestButton.SetActive(Singleton<mAdsManager>.Instance.canShowActionIncetivizedVideoAd());
+            newQuestButton.SetActive(Singleton<AdsManager>.Instance.canShowActionIncetivizedVideoAd());
         }
     }
 

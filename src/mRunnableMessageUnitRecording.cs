@@ -4,11 +4,11 @@ using UnityEngine;
 [Serializable]
 public sealed class mRunnableMessageUnitRecording : mNetworkRunnableMessage {
 
-    private UnitMovementsRecord recording;
+    private mUnitMovementsRecord recording;
     private bool fromHost;
 
 
-    public mRunnableMessageUnitRecording(UnitMovementsRecord recording, bool host) {
+    public mRunnableMessageUnitRecording(mUnitMovementsRecord recording, bool host) {
         this.recording = recording;
         fromHost = host;
     }

@@ -63,6 +63,11 @@ public class mSceneManager
 		return SceneManager.GetActiveScene().buildIndex;
 	}
 
+	public static void changeScene(int buildIndex)
+	{
+		Singleton<mSceneTransitionManager>.Instance.goToScene(buildIndex);
+	}
+
 	public static void goToShop()
     {
         ShopNavigator.from = getCurrentBuildIndex();

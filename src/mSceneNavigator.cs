@@ -45,6 +45,34 @@ public abstract class mSceneNavigator : MonoBehaviour
         c.worldCamera = GetComponent<Camera>();
     }
 
+    public void GoToShopCoins()
+    {
+        goToShop(ShopNavigator.Page.COINS);
+    }
+
+    public void GoToShopDna()
+    {
+        goToShop(ShopNavigator.Page.DNA);
+    }
+
+    protected virtual void goToShop(ShopNavigator.Page page)
+    {
+        mSceneManager.goToShop();
+        ShopNavigator.page = page;
+        Singleton<mSceneTransitionManager>.Instance.goToScene(ShopNavigator.SCENE_INDEX);
+    }
+
+    public void showFriendSelection()
+    {
+        Singleton<mSceneTransitionManager>.Instance.goToScene(-1, new System.Action(openFriendSelection));
+    }
+
+    private void openFriendSelection()
+    {
+        GameObject friendsPanel = Instantiate<GameObject>(Resources.Load<GameObject>("prefabs/ui/FriendsSelection"));
+        friendsPanel.GetComponent<Canvas>().worldCamera = GetComponent<Camera>();
+    }
+
     public void purchaseUnlockMissions()
     {
         Singleton<IAPManager>.Instance.startPurchase("missionsunlock");

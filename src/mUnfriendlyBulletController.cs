@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class mUnfriendlyBulletController : mBulletController {
+public abstract class mUnfriendlyBulletController : UnitBulletController {
 
     [SerializeField]
     protected int damage;

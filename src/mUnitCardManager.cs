@@ -43,7 +43,7 @@ public class mUnitCardManager : MonoBehaviour {
             lockedImage.SetActive(true);
             img.material = lowMoneyShader;
             GetComponent<Toggle>().enabled = false;
-        } else if (MoneyManager.instance.getMoney() < unit.Price) {
+        } else if (mMoneyManager.instance.getMoney() < unit.Price) {
             img.material = lowMoneyShader;
             price.color = lowMoneyTeColor;
             GetComponent<Toggle>().enabled = false;
@@ -66,7 +66,7 @@ public class mUnitCardManager : MonoBehaviour {
         unitName.text = "Hero";
         img.sprite = hero.getHeroType().getSelectionImage();
 
-        if (MoneyManager.instance.getMoney() < hero.getBluePrice()) {
+        if (mMoneyManager.instance.getMoney() < hero.getBluePrice()) {
             img.material = lowMoneyShader;
             price.color = lowMoneyTeColor;
             GetComponent<Toggle>().enabled = false;

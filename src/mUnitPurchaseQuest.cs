@@ -10,14 +10,14 @@ public class mUnitPurchaseQuest : mQuest
     {
 		base.startTracking(onCompleted);
 
-        BoughtItemsManager.onUnitPurchased += unitBought;
+        mBoughtItemsManager.onUnitPurchased += unitBought;
     }
 
 	public override void stopTracking()
     {
 		base.stopTracking();
 		
-		BoughtItemsManager.onUnitPurchased -= unitBought;
+		mBoughtItemsManager.onUnitPurchased -= unitBought;
     }
 
 	private void unitBought(int id)

@@ -4,6 +4,10 @@ using UnityEngine;
 
 public class mUserProgressManager : Singleton<mUserProgressManager>
 {
+    private const string UNIT_LEVEL_PREFIX = "jntlvl";
+
+    public static System.Action onMultiplayerUnlocked;
+
     private HeroProgressManager heroProgress;
     private PersistedValue timePlayed;
     private List<UserProgress> currentLevelProgress = new List<UserProgress>();
@@ -98,6 +102,11 @@ public class mUserProgressManager : Singleton<mUserProgressManager>
     public bool isUnitUnlocked(int unitId)
     {
         return Singleton<mBoughtItemsManager>.Instance.isUnitUnlocked(unitId);
+    }
+
+    public int getUnitLevel(int unitId)
+    {
+        return PersistedValue.getPersistedValue(UNIT_LEVEL_PREFIX + unitId, 1, true).getValue();
     }
 
     public void unlockUnit(int unitId)

@@ -30,6 +30,8 @@ namespace GooglePlayGames
 
 		public ISavedGameClient SavedGame { get { return savedGame; } }
 
+		public string GetServerAuthCode() { return Social.localUser.authenticated ? "auth-" + Social.localUser.id : null; }
+
 		public static void InitializeInstance(PlayGamesClientConfiguration config) { configuration = config; }
 
 		public static PlayGamesPlatform Activate()

@@ -27,12 +27,12 @@ namespace UnityEngine
 			if (original is ScriptableObject so)
 			{
 				ScriptableObject copy = (ScriptableObject)Activator.CreateInstance(so.GetType(), true);
-				copyFields(so, copy, new Dictionary<Object, Object>(), 0);
+				copyFields(so, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance), 0);
 				copy.name = so.name + "(Clone)";
 				return copy;
 			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject root = cloneTree(source, map);
 			root.name = source.name + "(Clone)";
 			foreach (var pair in map.ToList()) copyFields(pair.Key, pair.Value, map, 0);

@@ -29,7 +29,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			bool wasActive = gameObject.activeInHierarchy;
-			if (parentRef != null) parentRef.children.Remove(this);
+			if (parentRef != null) parentRef.children.RemoveAll(t => ReferenceEquals(t, this));
 			parentRef = p;
 			if (p != null) p.children.Add(this);
 			if (worldPositionStays)
@@ -106,9 +106,9 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList()) c.SetParent(null);
 		}
 
-		public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(0, this); } }
-		public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(System.Math.Min(i, parentRef.children.Count), this); } }
+		public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Add(this); } }
+		public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Insert(0, this); } }
+		public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Insert(System.Math.Min(i, parentRef.children.Count), this); } }
 		public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 	}

@@ -161,6 +161,11 @@ namespace UnityEngine.UI
 		}
 	}
 
+	public class InputField : Selectable
+	{
+		public string text = "";
+	}
+
 	public class ContentSizeFitter : UIBehaviour
 	{
 		public enum FitMode { Unconstrained, MinSize, PreferredSize }

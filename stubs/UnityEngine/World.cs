@@ -158,11 +158,9 @@ namespace UnityEngine
 
 		internal static void endOfFrame()
 		{
-			foreach (var d in toDestroy.Where(d => d.at <= Time.time + 1e-5f).ToList())
-			{
-				toDestroy.Remove(d);
-				destroyNow(d.obj);
-			}
+			var due = toDestroy.Where(d => d.at <= Time.time + 1e-5f).ToList();
+			toDestroy.RemoveAll(d => d.at <= Time.time + 1e-5f);
+			foreach (var d in due) destroyNow(d.obj);
 		}
 
 		internal static void destroyNow(Object obj)
@@ -174,8 +172,8 @@ namespace UnityEngine
 				bool active = go.activeInHierarchy;
 				foreach (Component c in go.live().ToList()) destroyComponent(c, active);
 				go.destroyed = true;
-				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-				all.Remove(go);
+				if (go.transform.parent != null) go.transform.parent.children.RemoveAll(t => ReferenceEquals(t, go.transform));
+				all.RemoveAll(g => ReferenceEquals(g, go));
 			}
 			else if (obj is Component c) destroyComponent(c, c.gameObject.activeInHierarchy);
 			else obj.destroyed = true;
@@ -188,7 +186,7 @@ namespace UnityEngine
 			if (active && c.awoken && c is Behaviour b && b.enabled) Behaviour.sendMessage(c, "OnDisable");
 			if (c.awoken) Behaviour.sendMessage(c, "OnDestroy");
 			c.destroyed = true;
-			if (!(c is Transform)) c.gameObject.components.Remove(c);
+			if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
 		}
 
 		internal static void unloadScene()

@@ -1,0 +1,6 @@
+public interface Dieable
+{
+    void onDie(bool showAnimation = true);
+
+    void onDieFinal();
+}

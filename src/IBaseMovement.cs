@@ -1,0 +1,4 @@
+public interface IBaseMovement
+{
+    void setBounds(float minX, float maxX);
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class MainMenuNavigator : mSceneNavigator
+{
+    public static MainMenuNavigator instance;
+    public static bool banned = false;
+
+    [SerializeField]
+    private GameObject multiplayerLockedPanel;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        instance = this;
+    }
+
+    public void GoPlayMulti()
+    {
+        if (banned)
+        {
+            ToastMessageManager.showMessage("Multiplayer is not available.");
+        }
+        else if (!Singleton<mUserProgressManager>.Instance.isMultiplayerUnlocked())
+        {
+            multiplayerLockedPanel.SetActive(true);
+        }
+        else
+        {
+            Singleton<mSceneTransitionManager>.Instance.goToScene(mLobbyNavigator.SCENE_INDEX);
+        }
+    }
+
+    public override void GoBack()
+    {
+        if (!backButtonLocked)
+            Application.Quit();
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Counts the overlapping ground colliders (layer 16); those tagged Elevator also count as
+/// elevators.
+/// </summary>
+public class isOnGroundManager : MonoBehaviour
+{
+    public bool isOnGround;
+    public bool isOnElevator;
+    private int groundCount;
+    private int elevatorCount;
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        count(other, 1);
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        count(other, -1);
+    }
+
+    private void count(Collider2D other, int change)
+    {
+        if (other.gameObject.layer != 16)
+            return;
+        groundCount += change;
+        if (other.CompareTag("Elevator"))
+            elevatorCount += change;
+        isOnGround = groundCount > 0;
+        isOnElevator = elevatorCount > 0;
+    }
+}
