@@ -8,6 +8,7 @@ public class mCoopLevelDetailController : MonoBehaviour {
 	public enum ConnectionStage{IDLE,CONNECTING,WAITING,CONNECTED,COUNTDOWN}
 
 	public static mCoopLevelDetailController instance;
+	public static System.Action<mCoopLevelSettings> onRandomCoopSearchStarted, onInviteCoopStarted;
 
 	private mCoopLevelSettings level;
 
@@ -191,6 +192,8 @@ public class mCoopLevelDetailController : MonoBehaviour {
 	public void playWithRandomPlayer(){
 		StartCoroutine(randomMatchMakingRoutine());
 		Singleton<GlobalCallbacksManager>.Instance.randomCoopSearchStarted(level);
+		if(onRandomCoopSearchStarted != null)
+			onRandomCoopSearchStarted(level);
 	}
 
 	/// <summary>
@@ -239,6 +242,8 @@ public class mCoopLevelDetailController : MonoBehaviour {
 		}
 		StartCoroutine(inviteFriendRoutine(friend));
 		Singleton<GlobalCallbacksManager>.Instance.inviteCoopStarted(level);
+		if(onInviteCoopStarted != null)
+			onInviteCoopStarted(level);
 	}
 
 	private IEnumerator inviteFriendRoutine(FriendInfo friend){

@@ -50,7 +50,7 @@ public abstract class mNetworkBehaviour : MonoBehaviour {
     protected void sendNetworkBehaviourMessage(mNetworkBehaviourMessage message, bool reliable, bool sendToSelf) {
         byte[] data = message.getData();
         if (!OFFLINE_MODE) {
-            ConnectionController.getInstance().sendData(data, 2, reliable);
+            ConnectionController.getInstance().sendData(data, 2, reliable, false);
         }
         if (sendToSelf) {
             receiveNetworkMessage(mNetworkBehaviourMessage.createMessage(data, reliable, 0));

@@ -4,12 +4,11 @@ public class mNetworkBehaviourMessage {
 
     private int behaviourId;
     private byte category;
-    private bool reliable;
     private MemoryStream stream;
     private BinaryWriter writer;
     private BinaryReader reader;
 
-    internal mNetworkBehaviourMessage(int behaviourId, byte category) {
+    public mNetworkBehaviourMessage(int behaviourId, byte category) {
         this.behaviourId = behaviourId;
         this.category = category;
         stream = new MemoryStream();
@@ -19,7 +18,6 @@ public class mNetworkBehaviourMessage {
     }
 
     private mNetworkBehaviourMessage(byte[] data, bool reliable, int offset) {
-        this.reliable = reliable;
         stream = new MemoryStream(data, offset, data.Length - offset);
         reader = new BinaryReader(stream);
         behaviourId = reader.ReadInt32();
@@ -40,10 +38,6 @@ public class mNetworkBehaviourMessage {
 
     public int getBehaviourId() {
         return behaviourId;
-    }
-
-    public bool isReliable() {
-        return reliable;
     }
 
     public mNetworkBehaviourMessage addFloats(params float[] values) {

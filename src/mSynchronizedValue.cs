@@ -40,6 +40,5 @@ public class mSynchronizedValue<T> {
 
     public void updateValue(T value) {
         this.value = value;
-        sentValue = value;
     }
 }

@@ -194,7 +194,7 @@ public static class PhotonNetwork
 			Room r = hostRooms.FirstOrDefault(x => x.IsVisible && canJoin(x)
 				&& (expectedMaxPlayers == 0 || x.MaxPlayers == expectedMaxPlayers)
 				&& (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(p => x.CustomProperties.ContainsKey(p.Key) && Equals(x.CustomProperties[p.Key], p.Value))));
-			if (r == null) World.broadcast("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" });
+			if (r == null) World.broadcast("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" });
 			else enter(r);
 		});
 		return true;
@@ -207,7 +207,7 @@ public static class PhotonNetwork
 		Engine.Later(() => {
 			if (hostRooms.Any(x => x.Name == name))
 			{
-				World.broadcast("OnPhotonCreateRoomFailed", new object[] { (short)32766, "A game with this name exists already" });
+				World.broadcast("OnPhotonCreateRoomFailed", (object)new object[] { (short)32766, "A game with this name exists already" });
 				return;
 			}
 			Room r = new Room(name, roomOptions ?? new RoomOptions());
@@ -222,7 +222,7 @@ public static class PhotonNetwork
 		if (!connected || room != null) return false;
 		Engine.Later(() => {
 			Room r = hostRooms.FirstOrDefault(x => x.Name == roomName);
-			if (r == null || !canJoin(r)) World.broadcast("OnPhotonJoinRoomFailed", new object[] { (short)(r == null ? 32758 : 32765), "Game cannot be joined" });
+			if (r == null || !canJoin(r)) World.broadcast("OnPhotonJoinRoomFailed", (object)new object[] { (short)(r == null ? 32758 : 32765), "Game cannot be joined" });
 			else enter(r);
 		});
 		return true;

@@ -8,12 +8,14 @@ namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 		public float angularVelocity;
 		public float gravityScale = 1f;
+		public RigidbodyConstraints2D constraints;
 		public float mass = 1f;
 		public bool isKinematic;
 		public bool simulated = true;

@@ -39,6 +39,16 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public int emitted;
+		public float emissionRate;
+		public float simulatedTime;
+		public struct MinMaxCurve { public float constantMax; }
+		public struct EmissionModule
+		{
+			internal ParticleSystem system;
+			public MinMaxCurve rate { get { return new MinMaxCurve { constantMax = system.emissionRate }; } set { system.emissionRate = value.constantMax; } }
+		}
+		public EmissionModule emission { get { return new EmissionModule { system = this }; } }
+		public void Simulate(float t) { simulatedTime += t; }
 		public bool isPlaying;
 		public void Emit(int count) { emitted += count; }
 		public void Play() { isPlaying = true; }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CustomMachine : MonoBehaviour {
+
+    public SpriteRenderer body, cloneMachine, face, hat, healthBar;
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class mEnemyUnitController : MonoBehaviour, Dieable {
+
+    public static System.Action<int> onCoopEnemyKilled;
+
+    [SerializeField]
+    private int unitId;
+
+    public void onDie(bool showAnimation = true) {
+        if (onCoopEnemyKilled != null) {
+            onCoopEnemyKilled(unitId);
+        }
+    }
+
+    public void onDieFinal() {
+    }
+}

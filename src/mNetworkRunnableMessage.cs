@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public abstract class mNetworkRunnableMessage {
+
+    public abstract void runMessage();
+}
