@@ -134,7 +134,7 @@ public class AdsManager : Singleton<AdsManager>
     }
 
     public bool canPlayCoinRewardedVideo() {
-        return false;
+        return TapjoyManager.Instance.canPlayRewardedVideo();
     }
 
 

@@ -54,7 +54,7 @@ public class AndroidEnergyController : MonoBehaviour
             if (currentEnergy <= 0.001f)
             {
                 mgr.canShoot = false;
-                parentScaleTarget.transform.localScale = new Vector3(0, scaleTarget.transform.localScale.y, scaleTarget.transform.localScale.z);
+                parentScaleTarget.transform.localScale = new Vector3(0, parentScaleTarget.transform.localScale.y, parentScaleTarget.transform.localScale.z);
             }
             else
             {

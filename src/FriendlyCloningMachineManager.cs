@@ -15,6 +15,7 @@ public class FriendlyCloningMachineManager : MonoBehaviour
     public void startAnim(int cloneCount)
     {
         startSound();
+        currentTime = 0;
         waitingForSpawn = true;
         // cloneCount must be at least 1. One clone gives 0.4 s; three give 0.4 + 2/3 + 0.7 ≈ 1.77
         // s.
@@ -23,8 +24,6 @@ public class FriendlyCloningMachineManager : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        // startAnim never resets currentTime, so spawnTime plus offsetTime is compared with time
-        // since this object started updating.
         currentTime += Time.fixedDeltaTime;
         if (waitingForSpawn && (currentTime > spawnTime + offsetTime))
         {

@@ -282,6 +282,10 @@ public class PlayfabManager : Singleton<PlayfabManager> {
     }
 
     private void loginError(PlayFabError obj) {
+        if (obj.Error == PlayFabErrorCode.AccountNotFound && email != null) {
+            registerWithEmail(email, password);
+            return;
+        }
         loginAction(false, obj.Error);
         print("PLAYFAB LOGIN FAILED " + obj.ErrorMessage);
     }

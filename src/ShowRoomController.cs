@@ -68,7 +68,7 @@ public class ShowRoomController : MonoBehaviour {
 	}
 		
 	public void cameraShake (float str, Vector3 where){
-		cameraShake (str,where);
+		cameraShake (str,where,0.3f);
 	}
 	public void cameraShake (float str, Vector3 where, float time){
 		shaking = true;

@@ -222,6 +222,8 @@ public class SoldierEnemyController : MonoBehaviour
             GetComponent<EnemySoldierMovement>().enabled = false;
         if (null != onEnemyKilled)
             onEnemyKilled(unitId);
+        if (Singleton<GlobalCallbacksManager>.Instance.onSingleplayerEnemyKilled != null)
+            Singleton<GlobalCallbacksManager>.Instance.onSingleplayerEnemyKilled(unitId);
     }
 
     public void dieFinal()

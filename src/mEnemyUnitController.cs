@@ -11,6 +11,9 @@ public class mEnemyUnitController : MonoBehaviour, Dieable {
         if (onCoopEnemyKilled != null) {
             onCoopEnemyKilled(unitId);
         }
+        if (Singleton<GlobalCallbacksManager>.Instance.onCoopEnemyKilled != null) {
+            Singleton<GlobalCallbacksManager>.Instance.onCoopEnemyKilled(unitId);
+        }
     }
 
     public void onDieFinal() {

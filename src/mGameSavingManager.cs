@@ -16,6 +16,11 @@ public class mGameSavingManager : Singleton<mGameSavingManager>
 		PersistedProInt.onKeyValueChanged += valueChanged;
 	}
 
+	private void OnDestroy()
+	{
+		PersistedProInt.onKeyValueChanged -= valueChanged;
+	}
+
 	private void valueChanged(string key)
 	{
 		PlayerPrefs.SetInt(GAME_SAVED, 1);

@@ -111,7 +111,7 @@ public class mMultiplayerVersionChecker : MonoBehaviour
     /// </summary>
     public static IEnumerator checkOnlineVersion()
     {
-        WWW w = new WWW(VERSION_URL);
+        WWW w = new WWW(mMultiplayerVersionSettings.getSettings().versionUrl ?? VERSION_URL);
 
         bool timedOut = false;
         float startTime = Time.realtimeSinceStartup;

@@ -99,6 +99,7 @@ namespace UnityEngine
 				return copy;
 			}
 			if (t.IsValueType && t.Namespace == "UnityEngine") return v;
+			if (v is Events.UnityEventBase ev) return ev.copy(target => target is Object o2 && map.TryGetValue(o2, out Object m2) ? m2 : target);
 			if (!t.IsSerializable) return t.IsValueType ? v : null;
 			object c = t.IsValueType ? v : Activator.CreateInstance(t, true);
 			foreach (FieldInfo f in serializedFields(t)) f.SetValue(c, copyValue(f.GetValue(v), map, depth + 1));

@@ -91,6 +91,7 @@ namespace UnityEngine
 				{
 					string path = (string)o["$asset"];
 					Object a = Resources.Load<Object>(path);
+					if (a is GameObject prefab && typeof(Component).IsAssignableFrom(t)) return prefab.GetComponent(t);
 					return t.IsInstanceOfType(a) ? a : blank(t, path);
 				}
 				if (o["$ref"] != null)

@@ -32,6 +32,6 @@ namespace UnityEngine.SceneManagement
 
 		public static void LoadScene(string sceneName) { LoadScene(int.TryParse(sceneName, out int i) ? i : 0); }
 
-		internal static void reset() { active = new Scene(); sceneLoaded = null; }
+		internal static void reset() { active = new Scene(); sceneLoaded = null; hostBuildScene = null; }
 	}
 }

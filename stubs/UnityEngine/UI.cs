@@ -35,6 +35,15 @@ namespace UnityEngine.Events
 		/// <summary>The persistent (inspector) and runtime listeners alike.</summary>
 		protected List<Delegate> listeners = new List<Delegate>();
 		public void RemoveAllListeners() { listeners.Clear(); }
+
+		/// <summary>The copy that Instantiate makes: listeners on objects of the copied tree call the copies.</summary>
+		internal UnityEventBase copy(Func<object, object> remap)
+		{
+			UnityEventBase c = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+			foreach (Delegate d in listeners)
+				c.listeners.Add(d.Target is Object ? Delegate.CreateDelegate(d.GetType(), remap(d.Target), d.Method) : d);
+			return c;
+		}
 	}
 
 	[Serializable]

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class GameStart : MonoBehaviour
+{
+	private static bool started;
+
+	void Awake()
+	{
+		if (started)
+			return;
+		started = true;
+
+		Singleton<AdsManager>.Instance.initialise();
+		Singleton<AnticheatingManager>.Instance.initialise();
+		Singleton<PlayfabManager>.Instance.initialise();
+		Singleton<PlayfabManager>.Instance.loginWithDevice(SystemInfo.deviceUniqueIdentifier, (success, error) => { });
+		Singleton<mQuestsManager>.Instance.initialise();
+		Singleton<ABTestingManager>.Instance.initialise();
+		Singleton<mGPGSManager>.Instance.initialise();
+		Singleton<GameCenterManager>.Instance.initialise();
+		Singleton<ChartboostManager>.Instance.initialise();
+		Singleton<mUserProgressManager>.Instance.init();
+	}
+}

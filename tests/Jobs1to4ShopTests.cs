@@ -1,0 +1,103 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class Jobs1to4ShopTests : Jobs1to4Test
+{
+	[Fact]
+	public void unitsItemsAndHeroTypesBoughtStayBoughtAcrossARestart()
+	{
+		int purchased = 0;
+		Action<int> onPurchase = id => purchased = id;
+		mBoughtItemsManager.onUnitPurchased += onPurchase;
+		mUserProgressManager.Instance.unlockUnit(3);
+		mUserProgressManager.Instance.getHeroProgress().unlockItem(201);
+		mUserProgressManager.Instance.getHeroProgress().unlockHeroType(2);
+		mBoughtItemsManager.onUnitPurchased -= onPurchase;
+		Assert.Equal(3, purchased);
+
+		mUserProgressManager before = mUserProgressManager.Instance;
+		Object.Destroy(before.gameObject);
+		Object.Destroy(mBoughtItemsManager.Instance.gameObject);
+		Engine.Step(0.02f);
+		mUserProgressManager after = mUserProgressManager.Instance;
+		Assert.NotSame(before, after);
+		Assert.True(after.isUnitUnlocked(3) && after.isUnitUnlocked(1) && !after.isUnitUnlocked(2));
+		Assert.True(after.getHeroProgress().isItemUnlocked(201) && after.getHeroProgress().isItemUnlocked(0));
+		Assert.False(after.getHeroProgress().isItemUnlocked(408));
+		Assert.True(after.getHeroProgress().isHeroTypeUnlocked(2) && !after.getHeroProgress().isHeroTypeUnlocked(3));
+	}
+
+	[Fact]
+	public void cloneCardsFollowTheSettingsAndBuyThroughTheDialogs()
+	{
+		ShopNavigator shop = build<ShopNavigator>();
+		Toggle[] pages = { create<Toggle>(), create<Toggle>(), create<Toggle>() };
+		set(shop, "pageButtons", pages);
+		shop.gameObject.SetActive(true);
+		ShopItemPurchaseConfirmationController confirm = build<ShopItemPurchaseConfirmationController>();
+		CoinsMissingDialog missing = build<CoinsMissingDialog>();
+		ShopCloneCardsController cards = build<ShopCloneCardsController>();
+		ShopCloneCardController template = obj(cards, "templateCard").AddComponent<ShopCloneCardController>();
+		set(template, "purchaseConfirmation", confirm);
+		set(template, "coinsMissingDialog", missing);
+		fill(template);
+		cards.gameObject.SetActive(true);
+		Engine.Step(0.02f);
+
+		ShopCloneCardController[] shown = cards.GetComponentsInChildren<ShopCloneCardController>();
+		Assert.Equal(6, shown.Length);
+		Assert.Equal("Rifleman", text(shown[0], "unitName"));
+		Assert.True(obj(shown[0], "boughtObject").activeSelf);
+		ShopCloneCardController sniper = shown[1];
+		Assert.Equal("150", text(sniper, "price"));
+		Assert.True(obj(sniper, "buyButton").activeSelf);
+
+		sniper.buy();
+		Assert.True(missing.gameObject.activeSelf);
+		Assert.Equal("not enough coins!", text(missing, "header"));
+		missing.getMore();
+		Assert.True(pages[1].isOn);
+		Assert.False(missing.gameObject.activeSelf);
+		missing.showDialog(false);
+		Assert.Equal("get dna", text(missing, "buttonText"));
+		missing.getMore();
+		Assert.True(pages[2].isOn);
+
+		CurrencyManager.AddMoney(200);
+		sniper.buy();
+		Assert.Equal("Do you want to buy Sniper?", text(confirm, "message"));
+		confirm.no();
+		Assert.False(mUserProgressManager.Instance.isUnitUnlocked(2));
+		sniper.buy();
+		confirm.yes();
+		Assert.Equal(50, CurrencyManager.GetCurrentMoney());
+		Assert.True(mUserProgressManager.Instance.isUnitUnlocked(2));
+		Assert.True(obj(sniper, "boughtObject").activeSelf);
+		Assert.False(obj(sniper, "buyButton").activeSelf);
+	}
+
+	static bool shopArrow()
+	{
+		ShopButtonController button = build<ShopButtonController>();
+		obj(button, "tutorialArrow").SetActive(false);
+		button.gameObject.SetActive(true);
+		return obj(button, "tutorialArrow").activeSelf;
+	}
+
+	[Fact]
+	public void shopArrowLeadsToAFirstUnitThenToAFirstHeroItem()
+	{
+		Assert.False(shopArrow());
+		CurrencyManager.AddMoney(100);
+		Assert.True(shopArrow());
+		mUserProgressManager.Instance.unlockUnit(2);
+		Assert.False(shopArrow());
+		mUserProgressManager.Instance.getHeroProgress().unlockHero();
+		Assert.True(shopArrow());
+		mUserProgressManager.Instance.getHeroProgress().unlockItem(408);
+		Assert.False(shopArrow());
+	}
+}
