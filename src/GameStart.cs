@@ -2,13 +2,10 @@ using UnityEngine;
 
 public class GameStart : MonoBehaviour
 {
-	private static bool started;
-
 	void Awake()
 	{
-		if (started)
+		if (FindObjectOfType<PlayfabManager>() != null)
 			return;
-		started = true;
 
 		Singleton<AdsManager>.Instance.initialise();
 		Singleton<AnticheatingManager>.Instance.initialise();

@@ -175,11 +175,12 @@ public class mCoopLevelDetailController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// StopAllCoroutines ends any matchmaking or name-polling routine before the stage goes back to
-	/// IDLE.
+	/// StopAllCoroutines ends any matchmaking or name-polling routine and CancelInvoke drops the
+	/// countdown's level start before the stage goes back to IDLE.
 	/// </summary>
 	private void reset(){
 		StopAllCoroutines();
+		CancelInvoke();
 		resetCoPlayerRecord();
 		coPlayerName.text = "PLAYER";
 		playerReady = false;

@@ -102,11 +102,17 @@ public class Jobs16to18LobbyTests : Jobs16to18Base
 		Engine.Run(.5f);
 		other = PhotonNetwork.hostJoin("Bob");
 		Engine.Run(.2f);
+		detail.setReadyPressed();
+		from(new mPlayerReadyRunnableMessage(false, true));
+		Engine.Step(.02f);
+		Assert.Equal(5, stage(detail));
 		PhotonNetwork.hostLeave(other);
 		Engine.Step(.02f);
 		Assert.Equal(0, stage(detail));
 		Assert.Equal("PLAYER", text(detail, "coPlayerName"));
 		Assert.False(PhotonNetwork.inRoom);
+		Engine.Run(5f);
+		Assert.Null(Object.FindObjectOfType<mSceneTransitionAnimationController>());
 
 		detail.playWithRandomPlayer();
 		Engine.Run(.5f);

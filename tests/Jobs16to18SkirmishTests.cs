@@ -4,13 +4,6 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Stands in for a slot machine's movement (the game has no IBaseMovement yet): keeps the bounds it is given.</summary>
-public class Jobs16to18Movement : MonoBehaviour, IBaseMovement
-{
-	public float min, max;
-	public void setBounds(float minX, float maxX) { min = minX; max = maxX; }
-}
-
 public class Jobs16to18SkirmishTests : Jobs16to18Base
 {
 	MultiplayerGameController game;
@@ -49,7 +42,7 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		turret.transform.SetParent(prefabs.transform);
 		link(turret.AddComponent<MultiplayerEnemyMarker>());
 		set(link(turret.AddComponent<MultiplayerObjectHealthCounter>()), "maxHealth", 100);
-		turret.AddComponent<Jobs16to18Movement>();
+		turret.AddComponent<BaseMovement>();
 		GameObject g = off("Game");
 		g.AddComponent<mCoopGameConnectionHandler>();
 		game = link(g.AddComponent<MultiplayerGameController>());
@@ -108,13 +101,16 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		slot.SpawnObject(false);
 		set(slot, "equipmentSlot", true);
 		slot.SpawnObject(true);
-		Jobs16to18Movement[] spawned = Object.FindObjectsOfType<Jobs16to18Movement>();
+		BaseMovement[] spawned = Object.FindObjectsOfType<BaseMovement>();
 		Assert.Equal(2, spawned.Length);
-		foreach (Jobs16to18Movement s in spawned)
+		foreach (BaseMovement s in spawned)
 		{
 			Assert.Equal(new Vector3(10, 0), s.transform.position);
 			Assert.Equal(game.transform, s.transform.parent);
-			Assert.Equal((8f, 13f), (s.min, s.max));
+			s.transform.position = new Vector3(20, 0);
+			Engine.Step(0.02f);
+			Assert.Equal(13f, s.transform.position.x);
+			s.transform.position = new Vector3(10, 0);
 			bool local = s.GetComponent<MultiplayerObjectHealthCounter>().hasAuthority();
 			Assert.Equal(local ? 0 : 11, s.gameObject.layer);
 		}
