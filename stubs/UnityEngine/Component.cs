@@ -28,7 +28,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
 		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
 	}
@@ -136,17 +135,11 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList()) StopCoroutine(c);
 		}
 
-		public void Invoke(string methodName, float time) { World.addInvoke(this, methodName, time, -1); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.addInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { World.addInvoke(this, methodName, time); }
 
 		public void CancelInvoke() { World.cancelInvoke(this, null); }
 
 		public void CancelInvoke(string methodName) { World.cancelInvoke(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return World.isInvoking(this, methodName); }
-
-		public bool IsInvoking() { return World.isInvoking(this, null); }
 	}
 
 	public class YieldInstruction { }
@@ -163,29 +156,4 @@ namespace UnityEngine
 		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-
-	public class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
-	public class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
 }

@@ -122,13 +122,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>()
-		{
-			List<T> found = new List<T>();
-			for (Transform t = transform; t != null; t = t.parent) found.AddRange(t.gameObject.GetComponents<T>());
-			return found.ToArray();
-		}
-
 		public void SendMessage(string methodName)
 		{
 			foreach (Component c in live().ToList()) Behaviour.sendMessage(c, methodName);
@@ -151,16 +144,9 @@ namespace UnityEngine
 			return World.objects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return World.objects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return World.objects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 	}
 }

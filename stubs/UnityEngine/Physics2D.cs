@@ -6,7 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
@@ -22,14 +21,7 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
 		public Vector2 position { get { return transform.position; } set { transform.position = value; } }
 
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-		}
-
-		public void MovePosition(Vector2 p) { position = p; }
+		public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
 	}
 
 	public class Collider : Component { public bool enabled = true; public bool isTrigger; }
@@ -51,7 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool IsTouching(Collider2D other) { return Physics2D.overlaps(this, other); }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -60,14 +51,6 @@ namespace UnityEngine
 		internal override Vector2 extent { get { return size; } }
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-		internal override Vector2 extent { get { return new Vector2(radius * 2, radius * 2); } }
-	}
-
-	public class CapsuleCollider2D : BoxCollider2D { }
-	public class PolygonCollider2D : BoxCollider2D { }
 
 	public struct Bounds
 	{
@@ -213,10 +196,6 @@ namespace UnityEngine
 			return tmin <= tmax;
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-		{
-			return RaycastAll(origin, direction, distance).FirstOrDefault();
-		}
 
 		internal static void reset() { touching.Clear(); }
 	}

@@ -5,8 +5,7 @@ namespace UnityEngine
 {
 	/// <summary>A blank placeholder for a texture asset, named by its path.</summary>
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
-	public class Sprite : Object { public Texture2D texture; public Rect rect; }
+	public class Sprite : Object { }
 	public class Material : Object
 	{
 		public Color color = Color.white;
@@ -15,7 +14,6 @@ namespace UnityEngine
 	}
 	public class AudioClip : Object { public float length; }
 	public class RuntimeAnimatorController : Object { }
-	public class Shader : Object { }
 
 	public class Renderer : Component
 	{
@@ -31,10 +29,8 @@ namespace UnityEngine
 		public Sprite sprite;
 		public Color color = Color.white;
 		public bool flipX;
-		public bool flipY;
 	}
 
-	public class LineRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{
@@ -78,10 +74,8 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 		public void SetTrigger(string name) { parameters[name] = true; triggers.Add(name); }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void Play(string stateName) { parameters["state"] = stateName; }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
-		public void Rebind() { parameters.Clear(); }
 	}
 
 	public class AudioSource : Behaviour

@@ -18,7 +18,7 @@ namespace UnityEngine
 		/// <summary>Host side: the folder that holds the Resources files.</summary>
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-		static readonly Type[] blanks = { typeof(Sprite), typeof(Material), typeof(AudioClip), typeof(RuntimeAnimatorController), typeof(Texture2D), typeof(Texture) };
+		static readonly Type[] blanks = { typeof(Sprite), typeof(Material), typeof(AudioClip), typeof(RuntimeAnimatorController), typeof(Texture) };
 
 		internal static void clear() { loaded.Clear(); }
 
@@ -47,7 +47,7 @@ namespace UnityEngine
 				a.name = Path.GetFileName(path);
 				return a;
 			}
-			Type blank = blanks.FirstOrDefault(b => type.IsAssignableFrom(b) && type != typeof(Object)) ?? (type == typeof(Object) ? null : null);
+			Type blank = blanks.FirstOrDefault(b => type.IsAssignableFrom(b) && type != typeof(Object));
 			if (blank == null) return null;
 			Object placeholder = (Object)Activator.CreateInstance(blank);
 			placeholder.name = path;

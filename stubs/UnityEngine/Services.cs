@@ -43,19 +43,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static HashSet<KeyCode> held = new HashSet<KeyCode>();
 		/// <summary>Host side: touches on the screen this frame.</summary>
 		public static int touchCount;
 
 		/// <summary>Host side: presses a key for the coming frame.</summary>
-		public static void hostPressKey(KeyCode key) { down.Add(key); held.Add(key); }
-		public static void hostReleaseKey(KeyCode key) { held.Remove(key); }
+		public static void hostPressKey(KeyCode key) { down.Add(key); }
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 
 		internal static void endFrame() { down.Clear(); }
-		internal static void reset() { down.Clear(); held.Clear(); touchCount = 0; }
+		internal static void reset() { down.Clear(); touchCount = 0; }
 	}
 
 	public static class Screen
@@ -76,9 +73,7 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { write("", message); }
-		public static void LogWarning(object message) { write("Warning: ", message); }
 		public static void LogError(object message) { write("Error: ", message); }
-		public static void LogException(Exception e) { write("Exception: ", e); }
 	}
 
 	public static class PlayerPrefs
@@ -103,7 +98,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && (v is float || v is double) ? Convert.ToSingle(v) : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(values)); }
 	}
@@ -115,7 +109,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string version = "1.0";
 		public static bool isEditor { get { return false; } }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { Debug.Log("Quit"); }
 	}
 

@@ -85,10 +85,6 @@ namespace UnityEngine
 			return new Vector3(div(v.x, s.x), div(v.y, s.y), div(v.z, s.z));
 		}
 
-		public void Translate(Vector3 v) { position += rotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public Transform Find(string n)
 		{
@@ -106,11 +102,6 @@ namespace UnityEngine
 			foreach (Transform c in children.ToList()) c.SetParent(null);
 		}
 
-		public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Insert(0, this); } }
-		public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.RemoveAll(t => ReferenceEquals(t, this)); parentRef.children.Insert(System.Math.Min(i, parentRef.children.Count), this); } }
-		public int GetSiblingIndex() { return parentRef == null ? 0 : parentRef.children.IndexOf(this); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
 	}
 
 	public class RectTransform : Transform
@@ -125,11 +116,5 @@ namespace UnityEngine
 
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-		{
-			if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y); else sizeDelta = new Vector2(sizeDelta.x, size);
-		}
-
-		public enum Axis { Horizontal, Vertical }
 	}
 }

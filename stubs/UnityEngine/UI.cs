@@ -5,23 +5,14 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public RenderMode renderMode;
 		public bool overrideSorting;
 	}
 
-	public class CanvasGroup : Behaviour
-	{
-		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
-	}
 }
 
 namespace UnityEngine.Events
@@ -66,13 +57,6 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour { }
-	public class BaseEventData { }
-	public class PointerEventData : BaseEventData { public Vector2 position; }
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public class EventSystem : UIBehaviour { public static EventSystem current; }
 }
 
 namespace UnityEngine.UI
@@ -87,26 +71,20 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
-	public class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text = "";
 		public int fontSize = 14;
 		public bool resizeTextForBestFit;
 	}
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public float fillAmount = 1f;
-		public bool preserveAspect;
 		public Type type;
 	}
-
-	public class RawImage : MaskableGraphic { public Texture texture; }
 
 	public class Selectable : UIBehaviour
 	{
@@ -126,7 +104,6 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		public ToggleGroup group;
 		bool on;
 		public bool isOn
 		{
@@ -135,20 +112,11 @@ namespace UnityEngine.UI
 			{
 				if (on == value) return;
 				on = value;
-				if (on && group != null) group.notify(this);
 				onValueChanged.Invoke(on);
 			}
 		}
 	}
 
-	public class ToggleGroup : UIBehaviour
-	{
-		public bool allowSwitchOff;
-		internal void notify(Toggle t)
-		{
-			foreach (Toggle other in FindObjectsOfType<Toggle>()) if (other != t && other.group == this) other.isOn = false;
-		}
-	}
 
 	public class Slider : Selectable
 	{
@@ -180,8 +148,6 @@ namespace UnityEngine.UI
 		public enum FitMode { Unconstrained, MinSize, PreferredSize }
 		public FitMode horizontalFit;
 		public FitMode verticalFit;
-		public void SetLayoutHorizontal() { }
-		public void SetLayoutVertical() { }
 	}
 
 	public class LayoutElement : UIBehaviour
@@ -192,8 +158,4 @@ namespace UnityEngine.UI
 		public float minHeight = -1;
 		public bool ignoreLayout;
 	}
-
-	public class BaseMeshEffect : UIBehaviour { }
-	public class Shadow : BaseMeshEffect { public Color effectColor; public Vector2 effectDistance; }
-	public class Outline : Shadow { }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		static List<GameObject> all = new List<GameObject>();
 		static List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
-		class Invocation { public MonoBehaviour target; public string method; public float at; public float repeat; }
+		class Invocation { public MonoBehaviour target; public string method; public float at; }
 		static List<Invocation> invokes = new List<Invocation>();
 
 		internal static void register(GameObject go) { all.Add(go); }
@@ -127,21 +127,20 @@ namespace UnityEngine
 					if (comp is MonoBehaviour mb)
 						foreach (Coroutine c in mb.coroutines.ToList())
 						{
-							c.waitingOn = c.waitingOn;
 							if (!c.done && ready(c)) advance(c);
 						}
 			foreach (Invocation inv in invokes.Where(i => i.at <= Time.time + 1e-5f).OrderBy(i => i.at).ToList())
 			{
 				if (!invokes.Contains(inv)) continue;
 				if (inv.target.destroyed) { invokes.Remove(inv); continue; }
-				if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
+				invokes.Remove(inv);
 				Behaviour.sendMessage(inv.target, inv.method);
 			}
 		}
 
-		internal static void addInvoke(MonoBehaviour target, string method, float time, float repeat)
+		internal static void addInvoke(MonoBehaviour target, string method, float time)
 		{
-			invokes.Add(new Invocation { target = target, method = method, at = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { target = target, method = method, at = Time.time + time });
 		}
 
 		internal static void cancelInvoke(MonoBehaviour target, string method)
@@ -149,10 +148,6 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
 		}
 
-		internal static bool isInvoking(MonoBehaviour target, string method)
-		{
-			return invokes.Any(i => i.target == target && (method == null || i.method == method));
-		}
 
 		internal static void scheduleDestroy(Object obj, float t) { toDestroy.Add((obj, Time.time + t)); }
 
