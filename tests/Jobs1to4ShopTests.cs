@@ -100,4 +100,32 @@ public class Jobs1to4ShopTests : Jobs1to4Test
 		mUserProgressManager.Instance.getHeroProgress().unlockItem(408);
 		Assert.False(shopArrow());
 	}
+
+	[Fact]
+	public void sideButtonsPriceAlignmentAndBackgroundFollowTheShop()
+	{
+		ShopSideButtonController side = build<ShopSideButtonController>();
+		side.gameObject.AddComponent<Toggle>();
+		Animator animator = side.gameObject.AddComponent<Animator>();
+		set(side, "active", true);
+		UnityCardPriceAlign align = build<UnityCardPriceAlign>();
+		align.text.AddComponent<Text>().text = "12345";
+		align.text.AddComponent<LayoutElement>();
+		align.coin.AddComponent<LayoutElement>();
+		align.fitter.enabled = false;
+		ShopBackgroundController background = build<ShopBackgroundController>();
+		RectTransform a = new GameObject("a", typeof(RectTransform)).GetComponent<RectTransform>(), b = new GameObject("b", typeof(RectTransform)).GetComponent<RectTransform>();
+		a.position = new Vector3(0, 2); b.position = new Vector3(0, 4);
+		set(background, "targets", new[] { a, b });
+		Screen.height = 700;
+		foreach (Component c in new Component[] { side, align, background }) c.gameObject.SetActive(true);
+		Engine.Step(0.02f);
+		side.GetComponent<Toggle>().isOn = false;
+
+		Assert.Equal(new[] { "selected", "notselected" }, animator.triggers);
+		Assert.Equal(100f, align.text.GetComponent<LayoutElement>().preferredWidth, 3);
+		Assert.Equal(28f, align.coin.GetComponent<LayoutElement>().preferredWidth, 3);
+		Assert.True(align.fitter.enabled);
+		Assert.Equal(3f, background.transform.position.y, 3);
+	}
 }
