@@ -9,11 +9,11 @@ public class JuggernautGunRotationRecord : mUnitRecord
     }
     
     /// <summary>
-    /// The cast throws if this record is applied to a clone that is not a
-    /// JuggernautCloneController.
+    /// The cast throws if this record is applied to a clone that is not an
+    /// mJuggernautCloneController.
     /// </summary>
     public override void applyRecord(mCloneController clone)
     {
-        ((JuggernautCloneController) clone).setJuggernautGunRotation(rotation);
+        ((mJuggernautCloneController) clone).setJuggernautGunRotation(rotation);
     }
 }
