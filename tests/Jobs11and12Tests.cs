@@ -81,12 +81,7 @@ public class Jobs11and12Tests : GameTest, IDisposable
 	static T add<T>(GameObject g, params (string f, object v)[] fields) where T : Component
 	{
 		T c = g.AddComponent<T>();
-		foreach (var (f, v) in fields)
-		{
-			Type t = typeof(T);
-			while (t.GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null) t = t.BaseType;
-			t.GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, v);
-		}
+		foreach (var (f, v) in fields) set(c, f, v);
 		return c;
 	}
 

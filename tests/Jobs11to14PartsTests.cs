@@ -20,9 +20,7 @@ public class Jobs11to14PartsTests : GameTest
 	static T add<T>(GameObject g, params (string f, object v)[] fields) where T : Component
 	{
 		T c = g.AddComponent<T>();
-		foreach (var (f, v) in fields)
-			for (Type t = typeof(T); ; t = t.BaseType)
-				if (t.GetField(f, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo fi) { fi.SetValue(c, v); break; }
+		foreach (var (f, v) in fields) set(c, f, v);
 		return c;
 	}
 

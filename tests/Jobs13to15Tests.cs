@@ -38,14 +38,6 @@ public class Jobs13to15Tests : GameTest
 		return g;
 	}
 
-	static void set(object o, string field, object value)
-	{
-		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		Type t = o.GetType();
-		while (t.GetField(field, all) == null) t = t.BaseType;
-		t.GetField(field, all).SetValue(o, value);
-	}
-
 	static T comp<T>(GameObject g, params (string, object)[] fields) where T : Component
 	{
 		T c = g.GetComponent<T>();

@@ -23,14 +23,6 @@ public abstract class Jobs16to18Base : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	static FieldInfo field(Type t, string name)
-	{
-		for (; t != null; t = t.BaseType)
-			if (t.GetField(name, BF | BindingFlags.DeclaredOnly) is FieldInfo f) return f;
-		return null;
-	}
-	protected static void set(object o, string name, object v) { field(o.GetType(), name).SetValue(o, v); }
-	protected static object get(object o, string name) { return o is Type t ? field(t, name).GetValue(null) : field(o.GetType(), name).GetValue(o); }
 	protected static GameObject obj(object c, string name) { object v = get(c, name); return v as GameObject ?? ((Component)v).gameObject; }
 	protected static string text(object c, string name) { return ((Text)get(c, name)).text; }
 	protected static float bar(object c, string name) { return ((Component)get(c, name)).transform.localScale.x; }

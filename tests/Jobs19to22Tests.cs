@@ -7,16 +7,6 @@ using Xunit;
 
 public class Jobs19to22Tests : GameTest
 {
-	static void set(object o, string field, object value)
-	{
-		o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-	}
-
-	static T get<T>(object o, string field)
-	{
-		return (T)o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-	}
-
 	// a component whose Inspector fields are set before its Awake
 	static T placed<T>(GameObject go, System.Action<T> inspector) where T : Component
 	{
@@ -36,7 +26,7 @@ public class Jobs19to22Tests : GameTest
 
 	static mSceneTransitionAnimationController fade()
 	{
-		return get<mSceneTransitionAnimationController>(mSceneTransitionManager.Instance, "animController");
+		return (mSceneTransitionAnimationController)get(mSceneTransitionManager.Instance, "animController");
 	}
 
 	// the animation event at the end of the fade's clip
@@ -223,8 +213,8 @@ public class Jobs19to22Tests : GameTest
 			set(c, "lowMoneyShader", grey);
 			set(c, "lockedText", add<Text>(card, "Locked").gameObject);
 			set(c, "lockedImage", add<Image>(card, "Lock").gameObject);
-			get<GameObject>(c, "lockedText").SetActive(false);
-			get<GameObject>(c, "lockedImage").SetActive(false);
+			((GameObject)get(c, "lockedText")).SetActive(false);
+			((GameObject)get(c, "lockedImage")).SetActive(false);
 		});
 		placed<mUnitSelectionManager>(new GameObject("UnitSelection"), c => set(c, "cardTemplate", template));
 		Engine.Step(0.02f);
@@ -232,22 +222,22 @@ public class Jobs19to22Tests : GameTest
 		mUnitCardManager[] made = cards.GetComponentsInChildren<mUnitCardManager>();
 		Assert.Equal(6, made.Length);
 		mUnitCardManager rifleman = made[0], sniper = made[1], juggernaut = made[4];
-		Assert.Equal("0", get<Text>(rifleman, "price").text);
-		Assert.Equal("Rifleman", get<Text>(rifleman, "unitName").text);
+		Assert.Equal("0", ((Text)get(rifleman, "price")).text);
+		Assert.Equal("Rifleman", ((Text)get(rifleman, "unitName")).text);
 		Assert.Equal(new Vector3(0.5f, 0.5f, 1), rifleman.transform.localScale);
 		Assert.True(rifleman.GetComponent<Toggle>().enabled);
-		Assert.Null(get<Image>(rifleman, "img").material);
+		Assert.Null(((Image)get(rifleman, "img")).material);
 
-		Assert.False(get<Text>(sniper, "price").transform.parent.gameObject.activeSelf);
-		Assert.True(get<GameObject>(sniper, "lockedText").activeSelf);
-		Assert.Same(grey, get<Image>(sniper, "img").material);
+		Assert.False(((Text)get(sniper, "price")).transform.parent.gameObject.activeSelf);
+		Assert.True(((GameObject)get(sniper, "lockedText")).activeSelf);
+		Assert.Same(grey, ((Image)get(sniper, "img")).material);
 		Assert.False(sniper.GetComponent<Toggle>().enabled);
 
-		Assert.Equal("700", get<Text>(juggernaut, "price").text);
-		Assert.True(get<Text>(juggernaut, "price").transform.parent.gameObject.activeSelf);
-		Assert.Equal(Color.red, get<Text>(juggernaut, "price").color);
+		Assert.Equal("700", ((Text)get(juggernaut, "price")).text);
+		Assert.True(((Text)get(juggernaut, "price")).transform.parent.gameObject.activeSelf);
+		Assert.Equal(Color.red, ((Text)get(juggernaut, "price")).color);
 		Assert.False(juggernaut.GetComponent<Toggle>().enabled);
-		Assert.False(get<GameObject>(juggernaut, "lockedText").activeSelf);
+		Assert.False(((GameObject)get(juggernaut, "lockedText")).activeSelf);
 	}
 
 	[Fact]

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 /// <summary>Jobs 1 to 4: scene objects wired as the Inspector would, and quests untracked after each test.</summary>
 public abstract class Jobs1to4Test : GameTest, IDisposable
 {
-	const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
 	public new void Dispose()
 	{
@@ -16,15 +15,6 @@ public abstract class Jobs1to4Test : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	static FieldInfo field(Type t, string name)
-	{
-		for (; t != null; t = t.BaseType)
-			if (t.GetField(name, ALL) is FieldInfo f) return f;
-		throw new ArgumentException(name);
-	}
-
-	protected static object get(object o, string name) { return field(o.GetType(), name).GetValue(o); }
-	protected static void set(object o, string name, object v) { field(o.GetType(), name).SetValue(o, v); }
 	protected static string text(object o, string name) { return ((Text)get(o, name)).text; }
 	protected static GameObject obj(object o, string name) { return (GameObject)get(o, name); }
 

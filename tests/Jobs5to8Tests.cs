@@ -8,11 +8,6 @@ using Xunit;
 
 public class Jobs5to8Tests : GameTest
 {
-	static void set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-	}
-
 	static GlobalCallbacksManager callbacks { get { return Singleton<GlobalCallbacksManager>.Instance; } }
 
 	[Fact]

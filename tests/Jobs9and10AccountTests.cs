@@ -65,8 +65,8 @@ public class Jobs9and10Account : GameTest
 		InputField input = g.AddComponent<InputField>();
 		Text message = J910.text("Message");
 		mNicknamePanelController panel = g.AddComponent<mNicknamePanelController>();
-		J910.set(panel, "nicknameInput", input);
-		J910.set(panel, "messageText", message);
+		set(panel, "nicknameInput", input);
+		set(panel, "messageText", message);
 		g.SetActive(false);
 		panel.initialise();
 		Assert.True(g.activeSelf);
@@ -159,14 +159,14 @@ public class Jobs9and10Account : GameTest
 		GameObject levels = new GameObject("Levels"), none = new GameObject("NoInvitations"), list = new GameObject("List");
 		mInvitationCardController card = new GameObject("Invitation").AddComponent<mInvitationCardController>();
 		card.transform.SetParent(list.transform);
-		J910.set(card, "missionName", J910.text("Mission", card.transform));
-		J910.set(card, "coplayerName", J910.text("Coplayer", card.transform));
-		J910.set(card, "missionSubtext", J910.text("Subtext", card.transform));
-		J910.set(card, "stars", new[] { new GameObject("Star") });
+		set(card, "missionName", J910.text("Mission", card.transform));
+		set(card, "coplayerName", J910.text("Coplayer", card.transform));
+		set(card, "missionSubtext", J910.text("Subtext", card.transform));
+		set(card, "stars", new[] { new GameObject("Star") });
 		mInvitationsPanelController panel = create<mInvitationsPanelController>();
-		J910.set(panel, "hideObjects", new[] { levels });
-		J910.set(panel, "invitationTemplate", card);
-		J910.set(panel, "noInvitationsPanel", none);
+		set(panel, "hideObjects", new[] { levels });
+		set(panel, "invitationTemplate", card);
+		set(panel, "noInvitationsPanel", none);
 		panel.show();
 		Assert.Equal(2, list.transform.childCount);
 		Transform shown = list.transform.GetChild(1);
@@ -198,8 +198,8 @@ public class Jobs9and10Account : GameTest
 		g.SetActive(false);
 		Animator animator = g.AddComponent<Animator>();
 		mMultiplayerVersionChecker checker = g.AddComponent<mMultiplayerVersionChecker>();
-		J910.set(checker, "nicknamePanel", nickname);
-		J910.set(checker, "loginDialog", new GameObject("Login").AddComponent<LoginDialogController>());
+		set(checker, "nicknamePanel", nickname);
+		set(checker, "loginDialog", new GameObject("Login").AddComponent<LoginDialogController>());
 		g.SetActive(true);
 		for (int i = 0; i < 2000 && !animator.GetBool(until); i++)
 		{

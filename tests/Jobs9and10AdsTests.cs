@@ -7,11 +7,6 @@ using Xunit;
 
 static class J910
 {
-	public static void set(object o, string field, object value)
-	{
-		o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-	}
-
 	public static Text text(string name, Transform parent = null)
 	{
 		Text t = new GameObject(name).AddComponent<Text>();
@@ -32,8 +27,8 @@ public class Jobs9and10Ads : GameTest
 		Image icon = t.AddComponent<Image>();
 		Material grey = Resources.Load<Material>("materials/Grayscale");
 		AdsToggleManager manager = t.AddComponent<AdsToggleManager>();
-		J910.set(manager, "image", icon);
-		J910.set(manager, "grayscale", grey);
+		set(manager, "image", icon);
+		set(manager, "grayscale", grey);
 		toggle.onValueChanged.AddListener(on => manager.changed());
 		AdsEnablingDialogController dialog = new GameObject("AdsDialog").AddComponent<Animator>().gameObject.AddComponent<AdsEnablingDialogController>();
 		dialog.gameObject.SetActive(false);
@@ -105,8 +100,8 @@ public class Jobs9and10Ads : GameTest
 		video.whenNotReady = new GameObject[0];
 		panel.SetActive(false);
 		CoinsOffersPanelController offers = panel.AddComponent<CoinsOffersPanelController>();
-		J910.set(offers, "coinsCards", new[] { videoCard, offerCard, wild });
-		J910.set(offers, "wildCard", wild);
+		set(offers, "coinsCards", new[] { videoCard, offerCard, wild });
+		set(offers, "wildCard", wild);
 		panel.SetActive(true);
 		Engine.Run(1.1f);
 		Assert.False(videoButton.interactable);
@@ -123,7 +118,7 @@ public class Jobs9and10Ads : GameTest
 		GameObject b = new GameObject("VideoButton");
 		b.SetActive(false);
 		b.AddComponent<Button>();
-		J910.set(b.AddComponent<VideoButtonController>(), "label", label);
+		set(b.AddComponent<VideoButtonController>(), "label", label);
 		b.SetActive(true);
 		Assert.Equal("watch video", label.text);
 		TJPlacement.hostSetContentReady("VideoAdClicked", false);
@@ -178,7 +173,7 @@ public class Jobs9and10Ads : GameTest
 		GameObject button = new GameObject("Share");
 		button.SetActive(false);
 		FacebookShareButtonController share = button.AddComponent<FacebookShareButtonController>();
-		J910.set(share, "reward", 100);
+		set(share, "reward", 100);
 		button.SetActive(true);
 		share.clicked();
 		Engine.Run(0.1f);

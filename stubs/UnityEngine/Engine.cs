@@ -59,6 +59,9 @@ namespace UnityEngine
 			Time.reset();
 			PlayerPrefs.DeleteAll();
 			Input.reset();
+			Screen.width = 1920;
+			Screen.height = 1080;
+			AudioListener.volume = 1f;
 			Physics2D.reset();
 			SceneManagement.SceneManager.reset();
 			Social.reset();
