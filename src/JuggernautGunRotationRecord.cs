@@ -9,11 +9,11 @@ public class JuggernautGunRotationRecord : mUnitRecord
     }
     
     /// <summary>
-    /// The cast throws if this record is applied to a clone that is not an
-    /// mJuggernautCloneController.
+    /// The cast throws if this record is applied to a clone that is not a
+    /// JuggernautCloneController.
     /// </summary>
     public override void applyRecord(mCloneController clone)
     {
-        ((mJuggernautCloneController) clone).setJuggernautGunRotation(rotation);
+        ((JuggernautCloneController) clone).setJuggernautGunRotation(rotation);
     }
 }

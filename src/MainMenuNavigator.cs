@@ -18,9 +18,9 @@ public class MainMenuNavigator : mSceneNavigator
     {
         if (banned)
         {
-            ToastMessageManager.showMessage("Multiplayer is not available.");
+            return;
         }
-        else if (!Singleton<mUserProgressManager>.Instance.isMultiplayerUnlocked())
+        if (!Singleton<mUserProgressManager>.Instance.isMultiplayerUnlocked())
         {
             multiplayerLockedPanel.SetActive(true);
         }

@@ -16,8 +16,6 @@ public class ShopNavigator : mSceneNavigator
     [SerializeField]
     private GameObject heroDetail;
 
-    private bool leaveFromHeroDetail;
-
     protected override void Awake()
     {
         base.Awake();
@@ -42,7 +40,6 @@ public class ShopNavigator : mSceneNavigator
 
     public void showHeroDetail(bool leaveOnBack)
     {
-        leaveFromHeroDetail = leaveOnBack;
         heroDetail.SetActive(true);
     }
 
@@ -51,7 +48,7 @@ public class ShopNavigator : mSceneNavigator
         if (backButtonLocked)
             return;
 
-        if (heroDetail.activeSelf && !leaveFromHeroDetail)
+        if (heroDetail.activeSelf)
         {
             heroDetail.SetActive(false);
             return;

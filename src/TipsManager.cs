@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class TipsManager : MonoBehaviour
 {
-	private const string ENEMY_MORTAR_TIP_SHOWN = "nmmrtrtp";
-
 	public static TipsManager instance;
 
 	[SerializeField]
@@ -33,12 +31,7 @@ public class TipsManager : MonoBehaviour
 
 	public void showShowEnemyMortarInfo()
 	{
-		PersistedValue shown = PersistedValue.getPersistedValue(ENEMY_MORTAR_TIP_SHOWN, 0, true);
-		if (!shown.getBool())
-		{
-			shown.setBool(true);
-			showTip(enemyMortarTip);
-		}
+		showTip(enemyMortarTip);
 	}
 
 	private void showTip(TipManager tip)

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Counts the overlapping ground colliders (layer 16); those tagged Elevator also count as
-/// elevators.
-/// </summary>
 public class isOnGroundManager : MonoBehaviour
 {
     public bool isOnGround;
@@ -23,10 +19,10 @@ public class isOnGroundManager : MonoBehaviour
 
     private void count(Collider2D other, int change)
     {
-        if (other.gameObject.layer != 16)
+        if (other.gameObject.layer != 16 && other.gameObject.layer != 8)
             return;
         groundCount += change;
-        if (other.CompareTag("Elevator"))
+        if (other.gameObject.layer == 8)
             elevatorCount += change;
         isOnGround = groundCount > 0;
         isOnElevator = elevatorCount > 0;

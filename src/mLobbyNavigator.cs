@@ -30,6 +30,7 @@ public class mLobbyNavigator : mSceneNavigator
 
     public void acceptInvitation(Invitation invitation)
     {
+        Singleton<mInvitationsManager>.Instance.getCurrentInvitations().Remove(invitation);
         showCoopDetail(invitation.getLevelId());
         coopDetail.acceptedIvitation(invitation);
 

@@ -6,15 +6,11 @@ public class mUnitShootingManager : mNetworkBehaviour, mShootable {
     protected Transform shootplace;
     [SerializeField]
     private UnitBulletController bulletPrefab;
-    [SerializeField]
-    private float shootInterval;
 
     protected Animator animator;
     protected mUnitRecorder recorder;
     protected BulletPool<UnitBulletController> bulletPool;
 
-    private bool shooting;
-    private float nextShotTime;
 
     protected override void Awake()
     {
@@ -37,26 +33,17 @@ public class mUnitShootingManager : mNetworkBehaviour, mShootable {
 
     private void setShooting(bool on)
     {
-        shooting = on;
         animator.SetBool("shooting", on);
     }
 
     protected virtual void FixedUpdate()
     {
-        if (shooting && hasAuthority())
-        {
-            nextShotTime -= Time.fixedDeltaTime;
-            if (nextShotTime <= 0)
-            {
-                nextShotTime = shootInterval;
-                performShoot();
-            }
-        }
     }
 
     public void performShoot()
     {
-        bulletPool.getBullet().initialize(shootplace);
+        if (hasAuthority())
+            bulletPool.getBullet().initialize(shootplace);
     }
 
     protected override void receiveNetworkMessage(mNetworkBehaviourMessage message)

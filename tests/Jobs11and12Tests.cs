@@ -211,7 +211,7 @@ public class Jobs11and12Tests : GameTest, IDisposable
 	public void JumpNeedsGroundAndStompShakesTheCamera()
 	{
 		level(pack);
-		GameObject.Find("Ground").tag = "Elevator";
+		GameObject.Find("Ground").layer = 8;
 		var p = spawnPlayer();
 		var body = p.GetComponent<Rigidbody2D>();
 		jump();

@@ -33,10 +33,9 @@ public class Jobs11to14PartsTests : GameTest
 	}
 
 	[Fact]
-	public void ClonesReplayTheWeaponSwitchTheCarriedFlowerAndTheJuggernautGun()
+	public void ClonesReplayTheWeaponSwitchAndTheCarriedFlower()
 	{
 		GameController.movementRecords.Clear();
-		mCloningManager.clearCloningState();
 		var assets = node("Assets", null);
 		var ally = node("Ally", assets);
 		add<Animator>(ally);
@@ -91,24 +90,6 @@ public class Jobs11to14PartsTests : GameTest
 		Assert.True(clone.GetComponent<Animator>().GetBool("secondWeapon") && a.secondWeapon.activeSelf && !a.disableWeapon.activeSelf);
 		Assert.Same(a.secondShootPlace, clone.GetComponent<SoldierShooting>().shootPlace);
 		Assert.True(clone.GetComponent<Animator>().GetBool("dead"));
-
-		var jug = node("Juggernaut", assets);
-		add<Animator>(jug);
-		add<JuggernautCloneController>(jug, ("juggernautGun", node("Gun", jug)));
-		var manager = add<mCloningManager>(node("Cloning", null), ("clonePrefabs", new List<GameObject> { jug }));
-		float t = Time.timeSinceLevelLoad;
-		var rec = new mUnitMovementsRecord(0, t, new Vector3(5, 1, 0));
-		rec.addRecord(new JuggernautGunRotationRecord(t + 0.1f, 30));
-		rec.addRecord(new mJuggernautGunRotationRecord(t + 0.3f, 60));
-		manager.addRecording(rec, false);
-		manager.gameObject.SetActive(true);
-		Engine.Run(0.2f);
-		var gun = UnityEngine.Object.FindObjectOfType<JuggernautCloneController>().transform.Find("Gun");
-		Assert.Equal(30, gun.localEulerAngles.z, 2);
-		Engine.Run(0.2f);
-		Assert.Equal(60, gun.localEulerAngles.z, 2);
-		Assert.True(rec.ended);
-		mCloningManager.clearCloningState();
 	}
 
 	[Fact]

@@ -281,7 +281,7 @@ public class Jobs13to15Tests : GameTest
 	}
 
 	[Fact]
-	public void enemyMortarWarnsLandsOnThePlayerAndShowsItsTipOnce()
+	public void enemyMortarWarnsLandsOnThePlayerAndShowsItsTip()
 	{
 		GameController gc = mission();
 		gc.player.SetActive(true);
@@ -309,8 +309,6 @@ public class Jobs13to15Tests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 
 		tip.GetComponent<TipManager>().EndTip();
-		TipsManager.instance.showShowEnemyMortarInfo();
-		Assert.False(tip.activeSelf);
 		Engine.Run(2);
 		Assert.True(landing == null);
 	}

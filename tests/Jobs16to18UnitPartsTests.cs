@@ -50,7 +50,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 			set(h, "otherPlayerHealthBar", healthBar<mAllyPlayerHealthbar>(u, "healthCircle", "backgroundCircle"));
 			mNetworkBehaviour gun = i == 0 ? u.AddComponent<mChargedShootingManager>() : u.AddComponent<SniperUnitShootingController>();
 			set(link(gun), "bulletPrefab", b);
-			set(gun, i == 0 ? "shootInterval" : "cooldownTime", .5f);
+			if (i == 1) set(gun, "cooldownTime", .5f);
 			units.Add(u);
 		}
 		GameObject clone = child(prefabs, "Clone");
@@ -98,7 +98,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		Image level = (Image)get(mUiManager.instance.getUnitControl(), "chargeBar");
 		charged.discharge();
 		charged.shoot(true);
-		Engine.Run(1.5f);
+		for (int i = 0; i < 3; i++) { Engine.Run(.5f); charged.performShoot(); }
 		Assert.Equal(.5f, level.fillAmount, 2);
 		Assert.Equal(3, Object.FindObjectsOfType<SniperBulletController>().Length);
 		Engine.Run(1.6f);
