@@ -46,12 +46,6 @@ public class mGameSavingManager : Singleton<mGameSavingManager>
 		{
 			return;
 		}
-		PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(currentSave, (status, data) =>
-		{
-			if (status == SavedGameRequestStatus.Success && data.Length > 50)
-			{
-				loadSave(data);
-			}
-		});
+		PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(currentSave, mGPGSManager.Instance.OnSavedGameDataRead);
 	}
 }
