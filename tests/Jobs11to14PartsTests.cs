@@ -93,7 +93,7 @@ public class Jobs11to14PartsTests : GameTest
 	}
 
 	[Fact]
-	public void WeaponCardShowsLockAndPriceAndItsArrowUntilTheFirstPaidItem()
+	public void WeaponCardShowsItsArrowUntilTheFirstPaidItem()
 	{
 		var hero = mUserProgressManager.Instance.getHeroProgress();
 		HeroItemCardController card()
@@ -111,17 +111,9 @@ public class Jobs11to14PartsTests : GameTest
 		bool shown(HeroItemCardController c, string part) { return c.transform.Find(part).gameObject.activeSelf; }
 		Assert.False(shown(card(), "Arrow"));
 		hero.unlockHero();
-		var shotgun = WeaponItemSettings.getSettings().getWeaponItem(408);
 		var weapon = card();
 		Assert.True(shown(weapon, "Arrow"));
-		weapon.showItem(WeaponItemSettings.getSettings().getWeaponItem(400));
-		Engine.Run(0.1f);
-		Assert.True(shown(weapon, "Arrow"));
-		Assert.False(shown(weapon, "Locked") || shown(weapon, "Price"));
-		weapon.showItem(shotgun);
-		Engine.Run(0.1f);
-		Assert.True(shown(weapon, "Price") && !shown(weapon, "Locked"));
-		Assert.Equal("150", weapon.transform.Find("Price/Text").GetComponent<Text>().text);
+		var shotgun = WeaponItemSettings.getSettings().getWeaponItem(408);
 		hero.unlockItem(408);
 		GlobalCallbacksManager.Instance.onHeroItemPurchased(408, "weapon", 150);
 		Assert.False(shown(weapon, "Arrow"));

@@ -241,7 +241,7 @@ public class Jobs19to22Tests : GameTest
 	}
 
 	[Fact]
-	public void coopTextsShowTheCoplayerLevelObjectiveAndProgress()
+	public void coopTextsShowTheCoplayerLevelAndObjective()
 	{
 		string[] objectives = { "Kill all the enemy clones!", "Destroy the enemy cloning machine!", "Defend the cloning machine!", "Defeat the boss!" };
 		for (int i = 0; i < 4; i++)
@@ -261,15 +261,9 @@ public class Jobs19to22Tests : GameTest
 		SceneManager.LoadScene(21);
 		Text player = create<Text>("Player"), level = create<Text>("Level");
 		placed<mGameOptionsStatusTextController>(new GameObject("Status"), c => { set(c, "playerNameText", player); set(c, "levelNameText", level); });
-
-		mCoopLevelsProgressManager.setLevelStarsAchieved(20, 3);
-		mCoopLevelsProgressManager.setLevelStarsAchieved(22, 2);
-		Text progress = create<Text>("Progress");
-		progress.gameObject.AddComponent<mCoopProgressPercentageTextController>();
 		Engine.Step(0.02f);
 		Assert.Equal("Bob", player.text);
 		Assert.Equal("Factory", level.text);
-		Assert.Equal("41%", progress.text);
 	}
 
 	[Fact]

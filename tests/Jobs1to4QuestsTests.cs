@@ -49,7 +49,7 @@ public class Jobs1to4QuestsTests : Jobs1to4Test
 	}
 
 	[Fact]
-	public void aFirstQualifyingMissionCutsTheWaitShortOnce()
+	public void aFirstQualifyingMissionCutsTheWaitShort()
 	{
 		mQuestsManager.Instance.initialise();
 		Engine.Step(1);

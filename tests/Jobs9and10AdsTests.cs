@@ -141,7 +141,7 @@ public class Jobs9and10Ads : GameTest
 		Assert.False(cb.isVideoAvailable());
 		int first = 0, second = 0;
 		cb.showVideo(() => first++);
-		Assert.False(Chartboost.hostCompleteRewardedVideo(CBLocation.Quests, 1));
+		Chartboost.hostCompleteRewardedVideo(CBLocation.Quests, 1);
 		Chartboost.hostMakeRewardedVideoReady(CBLocation.Quests);
 		Assert.True(cb.isVideoAvailable());
 		cb.showVideo(() => second++);

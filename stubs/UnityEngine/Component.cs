@@ -88,6 +88,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitingOn;
 		internal float resumeAt;
+		internal int frame;
 		internal bool done;
 		internal IEnumerator routine;
 		internal string methodName;

@@ -151,7 +151,6 @@ namespace UnityEngine
 
 		static void notify(Collider2D a, Collider2D b, string phase)
 		{
-			if (a.destroyed || b.destroyed) return;
 			if (a.isTrigger || b.isTrigger)
 			{
 				send(a.gameObject, "OnTrigger" + phase + "2D", b);

@@ -35,6 +35,7 @@ namespace UnityEngine
 			scaledTime = realTime = lastDelta = lastUnscaled = fixedTime = levelLoadTime = 0;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
+			inFixed = false;
 		}
 	}
 

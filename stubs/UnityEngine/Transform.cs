@@ -29,6 +29,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			bool wasActive = gameObject.activeInHierarchy;
+			if (wasActive && p != null && !p.gameObject.activeInHierarchy) World.deactivate(gameObject);
 			if (parentRef != null) parentRef.children.RemoveAll(t => ReferenceEquals(t, this));
 			parentRef = p;
 			if (p != null) p.children.Add(this);
@@ -38,9 +39,7 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
 			}
-			bool isActive = gameObject.activeInHierarchy;
-			if (wasActive && !isActive) { gameObject.activeSelfFlag = true; }
-			if (!wasActive && isActive) World.activate(gameObject);
+			if (!wasActive && gameObject.activeInHierarchy) World.activate(gameObject);
 		}
 
 		internal void SetParentQuiet(Transform p)

@@ -102,6 +102,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.waitingOn = y;
+				c.frame = Engine.frameCount;
 				if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
 				else if (y is WaitForSecondsRealtime r) c.resumeAt = Time.realtimeSinceStartup + r.seconds;
 				return;
@@ -127,7 +128,7 @@ namespace UnityEngine
 					if (comp is MonoBehaviour mb)
 						foreach (Coroutine c in mb.coroutines.ToList())
 						{
-							if (!c.done && ready(c)) advance(c);
+							if (!c.done && c.frame < Engine.frameCount && ready(c)) advance(c);
 						}
 			foreach (Invocation inv in invokes.Where(i => i.at <= Time.time + 1e-5f).OrderBy(i => i.at).ToList())
 			{
