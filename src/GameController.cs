@@ -37,6 +37,12 @@ public class GameController : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (!playerDead)
+            movementRecords.Clear();
+    }
+
     private void Start()
     {
         if (movementRecords.Count == 0 && Singleton<GlobalCallbacksManager>.Instance.onSingleplayerGameStarted != null)

@@ -377,6 +377,7 @@ public class Jobs11and12Tests : GameTest, IDisposable
 		Assert.False(clone.activeSelf);
 		Assert.True(UnitsPanelController.instance.transform.parent.GetComponent<Animator>().GetBool("out"));
 		Assert.Equal(1, gc.currentRecord.unitType);
+		gc.playerDead = true;
 		GameController.movementRecords.Add(gc.currentRecord);
 		SceneManager.LoadScene(0);
 		Assert.True(GameObject.Find("More") == null);
@@ -428,5 +429,9 @@ public class Jobs11and12Tests : GameTest, IDisposable
 		Assert.Subset(recorded.ToHashSet(), path.ToHashSet());
 		Assert.InRange(path.Count, recorded.Count - 1, recorded.Count + 1);
 		Assert.True(seen.SetEquals(new[] { "running", "jumping", "shooting", "dead" }));
+
+		SceneManager.hostBuildScene = null;
+		SceneManager.LoadScene(0);
+		Assert.Empty(GameController.movementRecords);
 	}
 }
