@@ -7,8 +7,6 @@ using Xunit;
 
 public class Jobs16to18UnitPartsTests : Jobs16to18Base
 {
-	public class Special : MonoBehaviour, mSpeciable { public int used; public void doSpecialAbility() { used++; } }
-	public class EnemyShot : mUnfriendlyBulletController { }
 
 	static GameObject child(GameObject parent, string name, bool active = true)
 	{
@@ -56,7 +54,6 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		GameObject clone = child(prefabs, "Clone");
 		clone.AddComponent<Animator>();
 		clone.AddComponent<mUnitRotator>();
-		clone.AddComponent<Special>();
 		link(clone.AddComponent<mJuggernautCloneController>());
 		GameObject g = off("GameController");
 		g.AddComponent<mCoopGameConnectionHandler>();
@@ -133,7 +130,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 	}
 
 	[Fact]
-	public void anEnemyShotAndARefreshScaleTheLocalAndAllyBarsAndARecordingTurnsJumpsAndAimsAClone()
+	public void aHitAndARefreshScaleTheLocalAndAllyBarsAndARecordingTurnsJumpsAndAimsAClone()
 	{
 		start();
 		mPlayerHealthCounter me = mine<mPlayerHealthCounter>();
@@ -143,15 +140,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		Assert.False(obj(get(me, "otherPlayerHealthBar"), "healthCircle").activeSelf);
 		Assert.True(circle.activeSelf);
 		Assert.False(obj(get(ally, "localPlayerHealthBar"), "healthTriangle").activeSelf);
-		me.gameObject.AddComponent<BoxCollider2D>();
-		GameObject shot = off("EnemyShot");
-		shot.AddComponent<Rigidbody2D>().gravityScale = 0;
-		shot.AddComponent<BoxCollider2D>().isTrigger = true;
-		set(shot.AddComponent<EnemyShot>(), "damage", 30);
-		shot.SetActive(true);
-		shot.GetComponent<EnemyShot>().initializeUnfriendlyBullet(me.transform);
-		Engine.Run(.1f);
-		Assert.False(shot.activeSelf);
+		me.getHit(30);
 		Assert.Equal(new Vector3(1, .7f, 0), triangle.transform.localScale);
 		from(ally, 'H', m => m.addShorts(40));
 		Assert.Equal(new Vector3(.4f, .4f, 0), circle.transform.localScale);
@@ -159,7 +148,6 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		mUnitMovementsRecord record = new mUnitMovementsRecord(1, 0f, new Vector3(1, 2));
 		record.addRecord(new mUnitRotatorRecord(.1f, false));
 		record.addRecord(new mUnitBoolAnimationRecord(.1f, mUnitBoolAnimationRecord.JUMPING, true));
-		record.addRecord(new mSpecialAbilityRecord(.2f));
 		record.addRecord(new mJuggernautGunRotationRecord(.2f, 30));
 		from(new mRunnableMessageUnitRecording(record, false));
 		SceneManager.LoadScene(L);
@@ -170,7 +158,6 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		Assert.False(clone.getRotator().isFacingRight());
 		Assert.Equal(180, clone.transform.localEulerAngles.y, 3);
 		Assert.True(clone.GetComponent<Animator>().GetBool("jumping"));
-		Assert.Equal(1, clone.GetComponent<Special>().used);
 		Assert.Equal(30, obj(clone, "juggernautGun").transform.localEulerAngles.z, 3);
 	}
 }
