@@ -43,6 +43,24 @@ public abstract class Jobs16to18Base : GameTest, IDisposable
 		return c;
 	}
 
+	/// <summary>The co-op mission scene's game controller (connection handler, controller, cloning, money, UI and
+	/// victory managers) and spawn machine, both still inactive; the waiting panel is placed.</summary>
+	protected static (GameObject game, GameObject machine) coopScene(List<GameObject> units, GameObject clone)
+	{
+		GameObject g = off("GameController");
+		g.AddComponent<mCoopGameConnectionHandler>();
+		set(link(g.AddComponent<mCoopGameController>()), "unitPrefabs", units);
+		set(g.AddComponent<mCloningManager>(), "clonePrefabs", new List<GameObject> { clone, clone });
+		g.AddComponent<mMoneyManager>();
+		g.AddComponent<mUiManager>();
+		g.AddComponent<mCoopVictoryConditions>();
+		GameObject machine = off("SpawnMachine");
+		machine.AddComponent<Animator>();
+		link(machine.AddComponent<mSpawnMachineManager>());
+		new GameObject("WaitingPanel").AddComponent<mSceneWaitingPanelController>();
+		return (g, machine);
+	}
+
 	protected static GameObject off(string name, GameObject parent = null)
 	{
 		GameObject g = new GameObject(name);

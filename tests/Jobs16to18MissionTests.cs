@@ -30,24 +30,13 @@ public class Jobs16to18MissionTests : Jobs16to18Base
 		clone.transform.SetParent(prefabs.transform);
 		clone.AddComponent<Animator>();
 		clone.AddComponent<mCloneController>();
-		GameObject g = off("GameController");
-		g.AddComponent<mCoopGameConnectionHandler>();
-		mCoopGameController c = link(g.AddComponent<mCoopGameController>());
-		obj(c, "disconnectedDialog").SetActive(false);
-		set(c, "unitPrefabs", new List<GameObject> { unit(prefabs, 0), unit(prefabs, 1) });
-		set(g.AddComponent<mCloningManager>(), "clonePrefabs", new List<GameObject> { clone, clone });
-		g.AddComponent<mMoneyManager>();
-		g.AddComponent<mUiManager>();
-		g.AddComponent<mCoopVictoryConditions>();
-		GameObject machine = off("SpawnMachine");
-		machine.AddComponent<Animator>();
-		link(machine.AddComponent<mSpawnMachineManager>());
+		var (g, machine) = coopScene(new List<GameObject> { unit(prefabs, 0), unit(prefabs, 1) }, clone);
+		obj(g.GetComponent<mCoopGameController>(), "disconnectedDialog").SetActive(false);
 		GameObject enemy = off("Enemy");
 		set(link(enemy.AddComponent<mCoopEnemyHealthCounter>()), "maxHealth", 100);
 		g.SetActive(true);
 		machine.SetActive(true);
 		enemy.SetActive(true);
-		new GameObject("WaitingPanel").AddComponent<mSceneWaitingPanelController>();
 	}
 
 	/// <summary>The lobby's start: the transition clears the mission state and loads the level.</summary>

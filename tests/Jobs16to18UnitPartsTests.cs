@@ -25,7 +25,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 	}
 
 	/// <summary>The co-op mission: unit 0 shoots charged, unit 1 is a sniper; both carry the local and ally bars.
-	/// The clone is a juggernaut clone with a rotator and a special ability.</summary>
+	/// The clone is a juggernaut clone with a rotator.</summary>
 	static void mission(int buildIndex)
 	{
 		if (buildIndex != L) return;
@@ -55,21 +55,12 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 		clone.AddComponent<Animator>();
 		clone.AddComponent<mUnitRotator>();
 		link(clone.AddComponent<mJuggernautCloneController>());
-		GameObject g = off("GameController");
-		g.AddComponent<mCoopGameConnectionHandler>();
-		set(link(g.AddComponent<mCoopGameController>()), "unitPrefabs", units);
-		set(g.AddComponent<mCloningManager>(), "clonePrefabs", new List<GameObject> { clone, clone });
-		g.AddComponent<mMoneyManager>();
+		var (g, machine) = coopScene(units, clone);
 		mUnitControl control = link(child(g, "UnitControl").AddComponent<mUnitControl>());
 		set(control, "cooldown", link(child(g, "Cooldown").AddComponent<mButtonCooldownController>()));
-		set(g.AddComponent<mUiManager>(), "unitControl", control);
-		g.AddComponent<mCoopVictoryConditions>();
-		GameObject machine = off("SpawnMachine");
-		machine.AddComponent<Animator>();
-		link(machine.AddComponent<mSpawnMachineManager>());
+		set(g.GetComponent<mUiManager>(), "unitControl", control);
 		g.SetActive(true);
 		machine.SetActive(true);
-		new GameObject("WaitingPanel").AddComponent<mSceneWaitingPanelController>();
 	}
 
 	/// <summary>Both scenes load and the machine clones this player's charged unit and the other's sniper.</summary>
