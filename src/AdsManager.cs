@@ -116,11 +116,11 @@ public class AdsManager : Singleton<AdsManager>
     #region Action Ads
     public void showActionIncentivizedVideoAd(Action viewed)
     {
-
+        ChartboostManager.Instance.showVideo(viewed);
     }
 
     public bool canShowActionIncetivizedVideoAd() {
-        return false;
+        return ChartboostManager.Instance.isVideoAvailable();
     }
 
     /// <summary>

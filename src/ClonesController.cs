@@ -30,6 +30,7 @@ public class ClonesController : MonoBehaviour {
 		// With no GameController, cloneRecords is empty and this loop never reads clonePrefabs.
 		foreach (MovmentRecord mr in cloneRecords) {
 			GameObject clone = GameObject.Instantiate (GameController.instance.clonePrefabs [mr.unitType].GetComponent<UnitPackController>().allyPrefab);
+			Singleton<mUserProgressManager>.Instance.setUnitLevel (clone, GameController.instance.clonePrefabs [mr.unitType].GetComponent<UnitPackController>().unitId);
 			// Parked out of view until its first position move is replayed.
 			clone.transform.position=new Vector3(-999f,999f,0);
 			clones.Add (clone);

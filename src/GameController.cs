@@ -65,6 +65,7 @@ public class GameController : MonoBehaviour
     {
         GameObject pack = Instantiate(clonePrefabs[currentRecord.unitType], FriendlyCloningMachineManager.instance.transform.position, Quaternion.identity);
         player = pack.GetComponent<UnitPackController>().unitObject;
+        Singleton<mUserProgressManager>.Instance.setUnitLevel(pack, pack.GetComponent<UnitPackController>().unitId);
         UnitUI = pack.transform.GetChild(1).gameObject;
         UnitUI.GetComponent<Canvas>().worldCamera = GetComponent<Camera>();
         cameraCntrl.followEntity = player;

@@ -7,11 +7,25 @@ public class MainMenuNavigator : mSceneNavigator
 
     [SerializeField]
     private GameObject multiplayerLockedPanel;
+    [SerializeField]
+    private AdsEnablingDialogController adsEnablingDialog;
 
     protected override void Awake()
     {
         base.Awake();
         instance = this;
+    }
+
+    private void Start()
+    {
+        if (!Singleton<AdsManager>.Instance.hasSetAds())
+        {
+            StartCoroutine(adsEnablingDialog.setAds());
+        }
+        if (Singleton<AdsManager>.Instance.interstitialZoneEntered())
+        {
+            Singleton<ChartboostManager>.Instance.showInterstitial();
+        }
     }
 
     public void GoPlayMulti()

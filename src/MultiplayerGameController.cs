@@ -12,12 +12,20 @@ public class MultiplayerGameController : MainGameController {
         return (MultiplayerGameController)instance;
     }
 
+    private void Start() {
+        MultiplayerMachinePicker.instance.SetMachines(ConnectionController.getInstance().isHost());
+    }
+
     public GameObject SpawnBaseSlot(int slotId, bool equipmentSlot, Transform place, bool local) {
         List<GameObject> prefabs = equipmentSlot ? equipmentSlotPrefabs : slotPrefabs;
         if (prefabs[slotId] == null) {
             return null;
         }
         GameObject spawned = Instantiate(prefabs[slotId], place.position, Quaternion.identity);
+        Character character = spawned.GetComponentInChildren<Character>();
+        if (character != null) {
+            Singleton<mUserProgressManager>.Instance.setUnitLevel(spawned, character.getUnitId());
+        }
         foreach (mNetworkBehaviour behaviour in spawned.GetComponentsInChildren<mNetworkBehaviour>(true)) {
             behaviour.setLocalAuthority(local);
         }

@@ -23,8 +23,8 @@ public class MultiplayerMachinePicker : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Layer 9 and local health authority go to the player's own machine; the other one is
-	/// recoloured and every ISetEnemy below it is switched to enemy looks.
+	/// Layer 9 and local health authority go to the player's own machine; the other one loses
+	/// authority, is recoloured and every ISetEnemy below it is switched to enemy looks.
 	/// </summary>
 	public void SetMachines(bool playerLeft){
 		CustomMachine me = playerLeft ? leftMachine : rightMachine;
@@ -32,6 +32,7 @@ public class MultiplayerMachinePicker : MonoBehaviour{
 
 		me.gameObject.layer = 9;
 		me.GetComponent<MultiplayerPlayerHealthCounter>().setLocalAuthority(true);
+		enemy.GetComponent<MultiplayerPlayerHealthCounter>().setLocalAuthority(false);
 		enemy.healthBar.color = Color.red;
 		enemy.cloneMachine.sprite = enemyMachineSprite;
 		enemy.face.sprite = enemyFace;

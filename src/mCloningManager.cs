@@ -58,6 +58,7 @@ public class mCloningManager : MonoBehaviour {
             if (!recording.isSpawned && recording.getSpawnTime() <= time)
             {
                 GameObject clone = Instantiate(clonePrefabs[recording.getUnitId()], recording.getSpawnPosition(), Quaternion.identity);
+                Singleton<mUserProgressManager>.Instance.setUnitLevel(clone, recording.getUnitId());
                 recording.prepareRecording(clone.GetComponent<mCloneController>());
             }
             while (recording.isSpawned && !recording.ended && recording.getCurrentRecord().getTime() <= time)

@@ -30,6 +30,7 @@ public abstract class mGameController : MonoBehaviour {
 
     public void spawnUnit(int unitId, bool host) {
         GameObject unit = Instantiate(unitPrefabs[unitId], mSpawnMachineManager.instance.getSpawnPlace().position, Quaternion.identity);
+        Singleton<mUserProgressManager>.Instance.setUnitLevel(unit, unitId);
         bool mine = host == ConnectionController.getInstance().isHost();
         foreach (mNetworkBehaviour behaviour in unit.GetComponentsInChildren<mNetworkBehaviour>(true)) {
             behaviour.setLocalAuthority(mine);

@@ -109,6 +109,14 @@ public class mUserProgressManager : Singleton<mUserProgressManager>
         return PersistedValue.getPersistedValue(UNIT_LEVEL_PREFIX + unitId, 1, true).getValue();
     }
 
+    public void setUnitLevel(GameObject unit, int unitId)
+    {
+        foreach (IUnitLevelScalable scalable in unit.GetComponentsInChildren<IUnitLevelScalable>(true))
+        {
+            scalable.setLevel(getUnitLevel(unitId));
+        }
+    }
+
     public void unlockUnit(int unitId)
     {
         Singleton<mBoughtItemsManager>.Instance.setUnitBought(unitId, UnitsSettings.getUnit(unitId).unit.Price);

@@ -32,11 +32,15 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		return h;
 	}
 
-	/// <summary>The skirmish mission scene, hosted with another player: connection handler, game controller, victory conditions,
-	/// both machines and a base slot at x 10 (bounds -2..3) whose prefab is a turret.</summary>
+	/// <summary>The skirmish mission scene, hosted with another player: both machines under their picker, then connection
+	/// handler, game controller, victory conditions and a base slot at x 10 (bounds -2..3) whose prefab is a turret.</summary>
 	void skirmish()
 	{
 		hostWithOther(37);
+		GameObject machines = off("Machines");
+		picker = machines.AddComponent<MultiplayerMachinePicker>();
+		set(picker, "leftMachine", machine(machines).GetComponent<CustomMachine>());
+		set(picker, "rightMachine", machine(machines).GetComponent<CustomMachine>());
 		GameObject prefabs = off("Prefabs");
 		GameObject turret = new GameObject("Turret");
 		turret.transform.SetParent(prefabs.transform);
@@ -50,14 +54,12 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		set(game, "equipmentSlotPrefabs", new List<GameObject> { null });
 		obj(game, "wonPanel").SetActive(false);
 		g.AddComponent<MultiplayerVictoryConditions>();
-		picker = g.AddComponent<MultiplayerMachinePicker>();
-		set(picker, "leftMachine", machine(g).GetComponent<CustomMachine>());
-		set(picker, "rightMachine", machine(g).GetComponent<CustomMachine>());
 		slot = new GameObject("Slot").AddComponent<BaseSlot>();
 		slot.transform.SetParent(g.transform);
 		slot.transform.position = new Vector3(10, 0);
 		set(slot, "minX", -2f);
 		set(slot, "maxX", 3f);
+		machines.SetActive(true);
 		g.SetActive(true);
 		Engine.Step(.02f);
 	}
@@ -116,7 +118,6 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		}
 		Assert.Single(spawned, s => s.gameObject.layer == 11);
 
-		picker.SetMachines(true);
 		CustomMachine left = (CustomMachine)get(picker, "leftMachine"), right = (CustomMachine)get(picker, "rightMachine");
 		Assert.Equal(9, left.gameObject.layer);
 		Assert.Equal(Color.red, right.healthBar.color);
@@ -124,6 +125,22 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		Assert.Equal(0, left.transform.Find("Soldier").gameObject.layer);
 		Assert.True(obj(right.GetComponent<MultiplayerPlayerHealthCounter>(), "enemyPlayerHealthBar").activeSelf);
 		Assert.False(obj(right.GetComponent<MultiplayerPlayerHealthCounter>(), "localPlayerHealthBar").activeSelf);
+		Assert.False(right.GetComponent<MultiplayerPlayerHealthCounter>().hasAuthority());
+	}
+
+	[Fact]
+	public void anEquipmentSlotsLandmineGetsItsUnitsLevelDamage()
+	{
+		skirmish();
+		PersistedValue.getPersistedValue("jntlvl200", 1, true).setValue(3);
+		GameObject mine = off("Landmine", off("Equipment"));
+		mine.SetActive(true);
+		set(mine.AddComponent<Character>(), "unitId", 200);
+		mine.AddComponent<LandmineExplosionController>();
+		set(game, "equipmentSlotPrefabs", new List<GameObject> { mine });
+		set(slot, "equipmentSlot", true);
+		slot.SpawnObject(true);
+		Assert.Equal(52f, (float)get(Object.FindObjectOfType<LandmineExplosionController>(), "damage"));
 	}
 
 	[Fact]
@@ -131,7 +148,6 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 	{
 		skirmish();
 		slot.SpawnObject(true);
-		picker.SetMachines(true);
 		Engine.Step(.02f);
 		MultiplayerObjectHealthCounter turret = Object.FindObjectOfType<MultiplayerObjectHealthCounter>();
 		turret.getHit(30);
@@ -144,19 +160,22 @@ public class Jobs16to18SkirmishTests : Jobs16to18Base
 		mine.getHit(40);
 		Engine.Run(.3f);
 		Assert.Equal(60, sent(mine, '\0').Last().getNextShort());
+		enemy.getHit(40);
+		Assert.Empty(sent(enemy, '\0'));
 		from(enemy, '\0', m => m.addShorts(25));
 		Assert.Equal(.25f, bar(enemy, "enemyPlayerHealthBar"), 3);
 
-		MultiplayerVictoryConditions victory = Object.FindObjectOfType<MultiplayerVictoryConditions>();
+		mine.getHit(60);
+		Assert.False((bool)get(game, "alreadyWon"));
 		GameObject won = obj(game, "wonPanel");
-		victory.enemyCloningMachineDestroyed();
+		from(enemy, '\u0001');
 		Assert.True((bool)get(game, "alreadyWon"));
 		Engine.Run(1.4f);
 		Assert.False(won.activeSelf);
 		Engine.Run(.2f);
 		Assert.True(won.activeSelf);
 		won.SetActive(false);
-		victory.enemyCloningMachineDestroyed();
+		from(enemy, '\u0001');
 		Engine.Run(2f);
 		Assert.False(won.activeSelf);
 

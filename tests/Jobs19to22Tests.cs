@@ -68,6 +68,7 @@ public class Jobs19to22Tests : GameTest
 	public void aPanelOpensAndExitsBehindTheFadeAndLocksTheBackButtonMeanwhile()
 	{
 		Camera cam = create<Camera>("MainMenu");
+		AdsManager.Instance.setAdsOn(false);
 		MainMenuNavigator menu = cam.gameObject.AddComponent<MainMenuNavigator>();
 		List<string> log = new List<string>();
 		System.Action<string> onLog = log.Add;

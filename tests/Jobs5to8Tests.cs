@@ -43,6 +43,7 @@ public class Jobs5to8Tests : GameTest
 
 	mMultiplayerLockedPanelController lockedPanel(out Text unlockText)
 	{
+		AdsManager.Instance.setAdsOn(false);
 		MainMenuNavigator menu = create<MainMenuNavigator>("MainMenu");
 		GameObject panel = new GameObject("MultiplayerLocked");
 		set(menu, "multiplayerLockedPanel", panel);

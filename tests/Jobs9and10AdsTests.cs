@@ -32,7 +32,7 @@ public class Jobs9and10Ads : GameTest
 		toggle.onValueChanged.AddListener(on => manager.changed());
 		AdsEnablingDialogController dialog = new GameObject("AdsDialog").AddComponent<Animator>().gameObject.AddComponent<AdsEnablingDialogController>();
 		dialog.gameObject.SetActive(false);
-		manager.StartCoroutine(dialog.setAds());
+		set(create<MainMenuNavigator>("MainMenu"), "adsEnablingDialog", dialog);
 		Engine.Run(3);
 		Assert.True(dialog.gameObject.activeSelf);
 		Assert.False(AdsManager.Instance.hasSetAds());
@@ -51,6 +51,9 @@ public class Jobs9and10Ads : GameTest
 		Assert.False(AdsManager.Instance.isAdsOn());
 		Assert.True(AdsManager.Instance.hasSetAds());
 		Assert.Same(grey, icon.material);
+		set(create<MainMenuNavigator>("MainMenu"), "adsEnablingDialog", dialog);
+		Engine.Run(1);
+		Assert.False(dialog.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -73,8 +76,13 @@ public class Jobs9and10Ads : GameTest
 
 		Object.Destroy(AdsManager.Instance.gameObject);
 		Engine.Step(0.02f);
-		Assert.True(AdsManager.Instance.interstitialZoneEntered());
-		Assert.False(AdsManager.Instance.interstitialZoneEntered());
+		Chartboost.hostMakeInterstitialReady(CBLocation.MainMenu);
+		create<MainMenuNavigator>("MainMenu");
+		Engine.Step(0.02f);
+		Chartboost.hostMakeInterstitialReady(CBLocation.MainMenu);
+		create<MainMenuNavigator>("MainMenu");
+		Engine.Step(0.02f);
+		Assert.Equal(new[] { CBLocation.MainMenu }, Chartboost.hostShownInterstitials);
 	}
 
 	[Fact]
@@ -151,6 +159,31 @@ public class Jobs9and10Ads : GameTest
 		Chartboost.hostCompleteRewardedVideo(CBLocation.Quests, 1);
 		Assert.Equal(0, first);
 		Assert.Equal(1, second);
+	}
+
+	[Fact]
+	public void theQuestsPanelsVideoButtonFollowsChartboostAndTheVideoGivesOneNewQuest()
+	{
+		AdsManager.Instance.setAdsOn(false);
+		MainMenuNavigator menu = create<Camera>("MainMenu").gameObject.AddComponent<MainMenuNavigator>();
+		Chartboost.hostMakeRewardedVideoReady(CBLocation.Quests);
+		menu.showQuests();
+		Object.FindObjectOfType<mSceneTransitionAnimationController>().animationEnded();
+		Engine.Run(0.1f);
+		mQuestsPanelController panel = Object.FindObjectOfType<mQuestsPanelController>();
+		Assert.True(panel.newQuestButton.activeSelf);
+		Assert.False(mQuestsManager.Instance.hasQuest());
+
+		panel.newQuestVideo();
+		Assert.True(Chartboost.hostCompleteRewardedVideo(CBLocation.Quests, 1));
+		mQuest quest = mQuestsManager.Instance.getCurrentQuest();
+		Assert.NotNull(quest);
+		Assert.False(panel.newQuestButton.activeSelf);
+		Chartboost.hostMakeRewardedVideoReady(CBLocation.Quests);
+		Chartboost.showRewardedVideo(CBLocation.Quests);
+		Chartboost.hostCompleteRewardedVideo(CBLocation.Quests, 1);
+		Assert.Same(quest, mQuestsManager.Instance.getCurrentQuest());
+		quest.stopTracking();
 	}
 
 	[Fact]
