@@ -1,3 +1,4 @@
+// Stand-in for the analytics service (no analytics SDK here): the testing dimension is only logged.
 using UnityEngine;
 
 public class AnalyticsManager : Singleton<AnalyticsManager>

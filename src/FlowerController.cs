@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The juggling target: the player picks it up by touching it, clones by replaying the pickup,
+/// The juggling target: the live player picks it up by touching it, clones by replaying the pickup,
 /// and the carrier holds it at carryOffset until it is dropped.
 /// </summary>
 public class FlowerController : MonoBehaviour
@@ -18,7 +18,7 @@ public class FlowerController : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (carrier == null && GameController.instance != null && other.gameObject == GameController.instance.player)
+        if (carrier == null && GameController.instance != null && other.gameObject == GameController.instance.player && other.GetComponent<HealthCounter>().health > 0)
         {
             pickUp(other.gameObject);
             pickedByPlayer = true;

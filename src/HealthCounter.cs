@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Raises onDie each time health reaches 0 while active; the listeners call deactivate.
+/// Raises onDie each time health reaches 0 while active; a listener that calls deactivate stops
+/// further changes.
 /// </summary>
 public class HealthCounter : MonoBehaviour
 {

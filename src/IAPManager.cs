@@ -1,3 +1,4 @@
+// Stand-in for the store's billing (no billing SDK here): a purchase is only logged and stays unpaid.
 using UnityEngine;
 
 public class IAPManager : Singleton<IAPManager>

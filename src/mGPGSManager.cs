@@ -51,7 +51,7 @@ public class mGPGSManager : Singleton<mGPGSManager>
     private void checkForSave() {
 
         //if no save found in the phone then find it on the cloud
-        if (!PlayerPrefs.HasKey("GameSaved"))
+        if (!mGameSavingManager.Instance.hasLocalSave())
         {
 
             // With no local save, the cloud copy is read once it opens, and the event waits until

@@ -10,6 +10,17 @@ public class mGameSavingManager : Singleton<mGameSavingManager>
 	private const string GAME_SAVED = "GameSaved";
 
 	private ISavedGameMetadata currentSave;
+	private bool hadLocalSave;
+
+	private void Awake()
+	{
+		hadLocalSave = PlayerPrefs.HasKey(GAME_SAVED);
+	}
+
+	public bool hasLocalSave()
+	{
+		return hadLocalSave;
+	}
 
 	public void initialise()
 	{
@@ -42,7 +53,7 @@ public class mGameSavingManager : Singleton<mGameSavingManager>
 
 	public void doRecover()
 	{
-		if (currentSave == null || PlayerPrefs.HasKey(GAME_SAVED))
+		if (currentSave == null || hadLocalSave)
 		{
 			return;
 		}

@@ -31,6 +31,23 @@ public abstract class GameTest : IDisposable
 		throw new ArgumentException(name);
 	}
 
+	/// <summary>A new object: under parent, or inactive at the root until the test has set it up.</summary>
+	protected static GameObject node(string name, GameObject parent, float x = 0, float y = 0)
+	{
+		var g = new GameObject(name);
+		if (parent == null) g.SetActive(false);
+		else g.transform.SetParent(parent.transform, false);
+		g.transform.localPosition = new Vector3(x, y, 0);
+		return g;
+	}
+
+	protected static T add<T>(GameObject g, params (string f, object v)[] fields) where T : Component
+	{
+		T c = g.AddComponent<T>();
+		foreach (var (f, v) in fields) set(c, f, v);
+		return c;
+	}
+
 	protected static T create<T>(string name = null) where T : Component
 	{
 		return new GameObject(name ?? typeof(T).Name).AddComponent<T>();

@@ -69,22 +69,6 @@ public class Jobs11and12Tests : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	static GameObject node(string name, GameObject parent, float x = 0, float y = 0)
-	{
-		var g = new GameObject(name);
-		if (parent == null) g.SetActive(false);
-		else g.transform.SetParent(parent.transform, false);
-		g.transform.localPosition = new Vector3(x, y, 0);
-		return g;
-	}
-
-	static T add<T>(GameObject g, params (string f, object v)[] fields) where T : Component
-	{
-		T c = g.AddComponent<T>();
-		foreach (var (f, v) in fields) set(c, f, v);
-		return c;
-	}
-
 	void level(params GameObject[] packs)
 	{
 		var cam = node("Camera", null);

@@ -9,21 +9,6 @@ using Xunit;
 /// <summary>Parts of jobs 2, 12 and 14: clones replaying weapon actions and the carried flower, the hero's weapon card.</summary>
 public class Jobs11to14PartsTests : GameTest
 {
-	static GameObject node(string name, GameObject parent)
-	{
-		var g = new GameObject(name);
-		if (parent == null) g.SetActive(false);
-		else g.transform.SetParent(parent.transform, false);
-		return g;
-	}
-
-	static T add<T>(GameObject g, params (string f, object v)[] fields) where T : Component
-	{
-		T c = g.AddComponent<T>();
-		foreach (var (f, v) in fields) set(c, f, v);
-		return c;
-	}
-
 	static AmmoCounter ammo(GameObject u, int count)
 	{
 		var p = new[] { "Gun", "Hand", "Drop", "Gun2", "Muzzle2", "Hand3" }.Select(n => node(n, u)).ToArray();
@@ -65,7 +50,7 @@ public class Jobs11to14PartsTests : GameTest
 		var flower = node("Flower", null);
 		flower.transform.position = new Vector3(2, 0, 0);
 		add<BoxCollider2D>(flower, ("isTrigger", true));
-		add<FlowerController>(flower, ("carryOffset", Vector3.up));
+		add<FlowerController>(flower, ("carryOffset", Vector3.up * 2));
 		foreach (var g in new[] { cam, clones, machine.gameObject, flower }) g.SetActive(true);
 		gc.currentRecord = new MovmentRecord(0);
 		machine.spawnAnimEnd();
@@ -75,6 +60,8 @@ public class Jobs11to14PartsTests : GameTest
 		Assert.Same(p.transform, flower.transform.parent);
 		p.GetComponent<AmmoCounter>().minusAmmo();
 		p.GetComponent<HealthCounter>().incrementHealth(-1);
+		flower.transform.position = p.transform.position;
+		Engine.Step(0.02f);
 		Assert.Null(flower.transform.parent);
 		GameController.movementRecords.Add(gc.currentRecord);
 		gc.currentRecord = new MovmentRecord(0);

@@ -270,6 +270,9 @@ public class Jobs19to22Tests : GameTest
 	[Fact]
 	public void sceneZeroStartsTheManagers()
 	{
+		Social.hostPlayerId = "player-7";
+		GooglePlayGames.PlayGamesPlatform.hostOpenStatus = GooglePlayGames.BasicApi.SavedGame.SavedGameRequestStatus.Success;
+		GooglePlayGames.PlayGamesPlatform.hostStoreSavedGame("sejftgfwaawfejawfawm", System.Text.Encoding.UTF8.GetBytes("{\"kojnz\": 750, \"dnaaq\": 0, \"rwrdrfrls\": 0, \"padding\": 0}"));
 		SceneManager.hostBuildScene = i => new GameObject("Start").AddComponent<GameStart>();
 		SceneManager.LoadScene(0);
 		SceneManager.hostBuildScene = null;
@@ -281,6 +284,7 @@ public class Jobs19to22Tests : GameTest
 		Assert.True(Singleton<ABTestingManager>.Instance.getTestingValue());
 		Assert.InRange(Singleton<mQuestsManager>.Instance.getSecondsToNextQuest(), 1, 3 * 3600 - 99);
 		Assert.True(GooglePlayGames.PlayGamesPlatform.hostActivated);
+		Assert.Equal(750, CurrencyManager.GetCurrentMoney());
 		Assert.True(Singleton<GameCenterManager>.Instance.isInitialised());
 		Assert.Contains(ChartboostSDK.CBLocation.Quests, ChartboostSDK.Chartboost.hostCacheRequests);
 		Assert.NotNull(Object.FindObjectOfType<TapjoyManager>());

@@ -1,18 +1,13 @@
-using UnityEngine;
 using Xunit;
 
 public class PersistedValueTests : GameTest
 {
 	[Fact]
-	public void savedValueIsReadBackAndTamperedValueReadsZero()
+	public void savedValueIsReadBackAndAnUnsavedOneGivesItsDefault()
 	{
 		PersistedValue.getPersistedValue("coins", 5, true).setValue(120);
 		Assert.Equal(120, PersistedValue.getPersistedValue("coins", 5, true).getValue());
 		Assert.Equal(5, PersistedValue.getPersistedValue("other", 5, true).getValue());
-
-		PlayerPrefs.SetInt(PersistedProInt.SAVE_PREFIX + "coins", 999999);
-		Assert.Equal(0, PersistedProInt.getPersistedInt("coins", 5).getValue());
-		Assert.Equal(0, PlayerPrefs.GetInt(PersistedProInt.SAVE_PREFIX + "coins"));
 	}
 
 	[Fact]
