@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games (GooglePlayGames): configuration and cloud saves kept in memory by name; opening succeeds only as the host sets it, answers come a frame later.
+// Stand-in for Google Play Games (GooglePlayGames): cloud saves kept in memory by name; opening succeeds only as the host sets it, answers come a frame later.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +11,6 @@ namespace GooglePlayGames
 	public class PlayGamesPlatform
 	{
 		static PlayGamesPlatform instance;
-		static PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration.Builder().Build();
 
 		public static bool DebugLogEnabled;
 		public static bool hostActivated;
@@ -32,7 +31,7 @@ namespace GooglePlayGames
 
 		public string GetServerAuthCode() { return Social.localUser.authenticated ? "auth-" + Social.localUser.id : null; }
 
-		public static void InitializeInstance(PlayGamesClientConfiguration config) { configuration = config; }
+		public static void InitializeInstance(PlayGamesClientConfiguration config) { }
 
 		public static PlayGamesPlatform Activate()
 		{
@@ -42,21 +41,9 @@ namespace GooglePlayGames
 
 		public static void hostStoreSavedGame(string name, byte[] data) { savedGames[name] = data; }
 
-		public static byte[] hostGetSavedGame(string name)
-		{
-			byte[] data;
-			return savedGames.TryGetValue(name, out data) ? data : null;
-		}
-
-		public static void hostReceiveInvitation(Invitation invitation, bool shouldAutoAccept)
-		{
-			if (configuration.invitationDelegate != null) configuration.invitationDelegate(invitation, shouldAutoAccept);
-		}
-
 		public static void hostReset()
 		{
 			instance = null;
-			configuration = new PlayGamesClientConfiguration.Builder().Build();
 			DebugLogEnabled = false;
 			hostActivated = false;
 			hostOpenStatus = SavedGameRequestStatus.AuthenticationError;
@@ -73,18 +60,14 @@ namespace GooglePlayGames.BasicApi
 
 	public class PlayGamesClientConfiguration
 	{
-		internal bool savedGamesEnabled;
-		internal InvitationReceivedDelegate invitationDelegate;
-
 		public class Builder
 		{
 			readonly PlayGamesClientConfiguration config = new PlayGamesClientConfiguration();
 
-			public Builder EnableSavedGames() { config.savedGamesEnabled = true; return this; }
+			public Builder EnableSavedGames() { return this; }
 
 			public Builder WithInvitationDelegate(InvitationReceivedDelegate invitationDelegate)
 			{
-				config.invitationDelegate = invitationDelegate;
 				return this;
 			}
 
@@ -102,7 +85,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-	public enum SavedGameRequestStatus { Success, InternalError, AuthenticationError, BadInputError }
+	public enum SavedGameRequestStatus { Success, AuthenticationError, BadInputError }
 
 	public enum ConflictResolutionStrategy { UseLongestPlaytime }
 

@@ -40,8 +40,6 @@ public class PhotonPlayer
 		ID = actorID;
 		NickName = nickName;
 	}
-
-	public bool IsMasterClient { get { return PhotonNetwork.room != null && PhotonNetwork.room.master == this; } }
 }
 
 public class Room
@@ -86,7 +84,7 @@ public class Room
 
 /// <summary>
 /// Answers come a frame later, as MonoBehaviour messages to every running behaviour (OnConnectedToMaster,
-/// OnFailedToConnectToPhoton, OnJoinedRoom, OnPhotonRandomJoinFailed, OnPhotonCreateRoomFailed, OnPhotonJoinRoomFailed,
+/// OnJoinedRoom, OnPhotonRandomJoinFailed, OnPhotonCreateRoomFailed, OnPhotonJoinRoomFailed,
 /// OnPhotonPlayerConnected, OnPhotonPlayerDisconnected, OnLeftRoom, OnDisconnectedFromPhoton) and events through OnEventCall.
 /// </summary>
 public static class PhotonNetwork
@@ -108,8 +106,6 @@ public static class PhotonNetwork
 	public static Room room { get; private set; }
 	public static PhotonPlayer player { get; private set; }
 
-	/// <summary>Host side: when false, connecting fails.</summary>
-	public static bool hostOnline;
 	/// <summary>Host side: the rooms on the server.</summary>
 	public static readonly List<Room> hostRooms = new List<Room>();
 	/// <summary>Host side: every event the game raised to other players, in order.</summary>
@@ -131,7 +127,6 @@ public static class PhotonNetwork
 		room = null;
 		player = null;
 		nickName = "";
-		hostOnline = true;
 		hostRooms.Clear();
 		hostSentEvents.Clear();
 		roomCounter = 0;
@@ -161,8 +156,8 @@ public static class PhotonNetwork
 	{
 		gameVersion = version;
 		Engine.Later(() => {
-			connected = hostOnline;
-			World.broadcast(connected ? "OnConnectedToMaster" : "OnFailedToConnectToPhoton");
+			connected = true;
+			World.broadcast("OnConnectedToMaster");
 		});
 		return true;
 	}

@@ -11,14 +11,11 @@ namespace TapjoyUnity
 		public static event Action<string, int> OnEarnedCurrency;
 
 		public static bool hostConnected;
-		/// <summary>Host side: each TrackPurchase as (productId, currencyCode, price, campaignId).</summary>
-		public static readonly List<Tuple<string, string, double, string>> hostPurchases = new List<Tuple<string, string, double, string>>();
 
 		static Tapjoy() { Engine.onReset += hostReset; }
 
 		public static void TrackPurchase(string productId, string currencyCode, double productPrice, string campaignId)
 		{
-			hostPurchases.Add(Tuple.Create(productId, currencyCode, productPrice, campaignId));
 		}
 
 		public static void hostConnect()
@@ -37,7 +34,6 @@ namespace TapjoyUnity
 			OnConnectSuccess = null;
 			OnEarnedCurrency = null;
 			hostConnected = false;
-			hostPurchases.Clear();
 		}
 	}
 

@@ -50,7 +50,6 @@ namespace UnityEngine
 		static GameObject cloneTree(GameObject source, Dictionary<Object, Object> map)
 		{
 			GameObject go = new GameObject(source.name, false);
-			go.tag = source.tag;
 			go.layer = source.layer;
 			go.activeSelfFlag = source.activeSelfFlag;
 			if (source.transform is RectTransform) go.makeRect();

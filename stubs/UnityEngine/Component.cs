@@ -17,19 +17,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return gameObjectRef; } }
 		public Transform transform { get { return gameObjectRef.transform; } }
 		public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
-		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
 
-		public bool CompareTag(string t) { return gameObjectRef.tag == t; }
 		public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -63,8 +57,6 @@ namespace UnityEngine
 			return m;
 		}
 
-		internal static bool has(object target, string name) { return find(target.GetType(), name) != null; }
-
 		internal static object sendMessage(object target, string name, params object[] args)
 		{
 			MethodInfo m = find(target.GetType(), name);
@@ -90,8 +82,6 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal int frame;
 		internal bool done;
-		internal IEnumerator routine;
-		internal string methodName;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -102,33 +92,16 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = this, routine = routine };
+			Coroutine c = new Coroutine { owner = this };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			World.advance(c);
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			Coroutine c = StartCoroutine((IEnumerator)sendMessage(this, methodName));
-			c.methodName = methodName;
-			return c;
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null) { routine.done = true; coroutines.Remove(routine); }
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) StopCoroutine(c);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName).ToList()) StopCoroutine(c);
 		}
 
 		public void StopAllCoroutines()
@@ -139,8 +112,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { World.addInvoke(this, methodName, time); }
 
 		public void CancelInvoke() { World.cancelInvoke(this, null); }
-
-		public void CancelInvoke(string methodName) { World.cancelInvoke(this, methodName); }
 	}
 
 	public class YieldInstruction { }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GameObject: holds components, active state, tag and layer.
+// Stand-in for UnityEngine.GameObject: holds components, active state and layer.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,10 +11,7 @@ namespace UnityEngine
 		internal bool activeSelfFlag = true;
 		internal bool keep;
 		internal bool isAsset;
-		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, false) { }
 
@@ -30,8 +27,6 @@ namespace UnityEngine
 			components.Add(new Transform { gameObjectRef = this });
 			if (!isAsset) World.register(this);
 		}
-
-		public GameObject gameObject { get { return this; } }
 
 		public Transform transform { get { return (Transform)components[0]; } }
 
@@ -55,8 +50,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			if (!was && activeInHierarchy) World.activate(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -122,16 +115,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void SendMessage(string methodName)
-		{
-			foreach (Component c in live().ToList()) Behaviour.sendMessage(c, methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in live().ToList()) Behaviour.sendMessage(c, methodName, value);
-		}
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
@@ -142,11 +125,6 @@ namespace UnityEngine
 				return parts.Length == 1 ? root : (t == null ? null : t.gameObject);
 			}
 			return World.objects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return World.objects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
 		}
 	}
 }

@@ -6,8 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+	public enum RigidbodyConstraints2D { None = 0 }
 
 	public class Rigidbody2D : Component
 	{
@@ -17,14 +16,11 @@ namespace UnityEngine
 		public RigidbodyConstraints2D constraints;
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool simulated = true;
-		public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
-		public Vector2 position { get { return transform.position; } set { transform.position = value; } }
 
 		public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
 	}
 
-	public class Collider : Component { public bool enabled = true; public bool isTrigger; }
+	public class Collider : Component { }
 
 	public class Collider2D : Behaviour
 	{
@@ -63,12 +59,6 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		public Collider2D collider;
-		public Collider2D otherCollider;
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector2 relativeVelocity;
 	}
 
 	public struct RaycastHit2D
@@ -76,8 +66,6 @@ namespace UnityEngine
 		public Collider2D collider;
 		public Vector2 point;
 		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
 	public static class Physics2D
@@ -106,7 +94,7 @@ namespace UnityEngine
 			{
 				if (!g.activeInHierarchy) continue;
 				Rigidbody2D rb = g.GetComponent<Rigidbody2D>();
-				if (rb == null || !rb.simulated || rb.isKinematic && rb.velocity == Vector2.zero) continue;
+				if (rb == null || rb.isKinematic && rb.velocity == Vector2.zero) continue;
 				if (!rb.isKinematic) rb.velocity += gravity * rb.gravityScale * dt;
 				g.transform.position += (Vector3)(rb.velocity * dt);
 			}
@@ -158,8 +146,8 @@ namespace UnityEngine
 			}
 			else
 			{
-				send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, otherCollider = a });
-				send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, otherCollider = b });
+				send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D());
+				send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D());
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 		/// <summary>Host side: the folder that holds the Resources files.</summary>
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-		static readonly Type[] blanks = { typeof(Sprite), typeof(Material), typeof(AudioClip), typeof(RuntimeAnimatorController), typeof(Texture) };
+		static readonly Type[] blanks = { typeof(Sprite), typeof(Material), typeof(AudioClip), typeof(RuntimeAnimatorController) };
 
 		internal static void clear() { loaded.Clear(); }
 
@@ -160,7 +160,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject((string)data["name"] ?? "GameObject", true);
 			go.activeSelfFlag = (bool?)data["active"] ?? true;
-			go.tag = (string)data["tag"] ?? "Untagged";
 			go.layer = (int?)data["layer"] ?? 0;
 			if (data["rect"] != null) go.makeRect();
 			if (parent != null) go.transform.SetParentQuiet(parent);
@@ -193,7 +192,6 @@ namespace UnityEngine
 		}
 
 		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
-		public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, settings); }
 	}
 
 	public class WWW : IDisposable

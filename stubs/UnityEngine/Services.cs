@@ -17,10 +17,8 @@ namespace UnityEngine
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : lastDelta; } }
 		public static float unscaledDeltaTime { get { return lastUnscaled; } }
 		public static float realtimeSinceStartup { get { return realTime; } }
-		public static float unscaledTime { get { return realTime; } }
 		public static float timeSinceLevelLoad { get { return scaledTime - levelLoadTime; } }
 		internal static float levelLoadTime;
-		public static int frameCount { get { return Engine.frameCount; } }
 
 		internal static void advance(float dt)
 		{
@@ -39,7 +37,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow, A, D, W, S }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{
@@ -91,25 +89,17 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && (v is int || v is long) ? Convert.ToInt32(v) : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && (v is float || v is double) ? Convert.ToSingle(v) : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { if (file != null) File.WriteAllText(file, JsonConvert.SerializeObject(values)); }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
-
 	public static class Application
 	{
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string version = "1.0";
-		public static bool isEditor { get { return false; } }
 		public static void Quit() { Debug.Log("Quit"); }
 	}
 

@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		string id { get; }
-		string userName { get; }
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
@@ -22,7 +21,6 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public string id { get { return authenticated ? hostPlayerId : "0"; } }
-			public string userName { get { return authenticated ? hostPlayerId : ""; } }
 			public bool authenticated { get; set; }
 			public void Authenticate(Action<bool> callback)
 			{
@@ -34,16 +32,13 @@ namespace UnityEngine
 		public static string hostPlayerId;
 		static LocalUser user = new LocalUser();
 		public static ILocalUser localUser { get { return user; } }
-		public static ISocialPlatform Active;
 		internal static void reset() { hostPlayerId = null; user = new LocalUser(); }
 	}
-
-	public interface ISocialPlatform { }
 }
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-	public class GameCenterPlatform : ISocialPlatform
+	public class GameCenterPlatform
 	{
 		public static void ShowDefaultAchievementCompletionBanner(bool value) { }
 	}

@@ -8,9 +8,6 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public Camera worldCamera;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public bool overrideSorting;
 	}
 
 }
@@ -25,7 +22,6 @@ namespace UnityEngine.Events
 	{
 		/// <summary>The persistent (inspector) and runtime listeners alike.</summary>
 		protected List<Delegate> listeners = new List<Delegate>();
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		/// <summary>The copy that Instantiate makes: listeners on objects of the copied tree call the copies.</summary>
 		internal UnityEventBase copy(Func<object, object> remap)
@@ -41,7 +37,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 	}
 
@@ -49,7 +44,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
 	}
 }
@@ -67,31 +61,22 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public bool resizeTextForBestFit;
 	}
 
 	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
 		public float fillAmount = 1f;
-		public Type type;
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
-		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-		public bool IsInteractable() { return interactable && enabled; }
 	}
 
 	public class Button : Selectable
@@ -145,17 +130,10 @@ namespace UnityEngine.UI
 
 	public class ContentSizeFitter : UIBehaviour
 	{
-		public enum FitMode { Unconstrained, MinSize, PreferredSize }
-		public FitMode horizontalFit;
-		public FitMode verticalFit;
 	}
 
 	public class LayoutElement : UIBehaviour
 	{
 		public float preferredWidth = -1;
-		public float preferredHeight = -1;
-		public float minWidth = -1;
-		public float minHeight = -1;
-		public bool ignoreLayout;
 	}
 }
