@@ -22,7 +22,6 @@ namespace UnityEngine
 
 		internal static void clear() { loaded.Clear(); }
 
-		public static Object Load(string path) { return Load<Object>(path); }
 
 		public static T Load<T>(string path) where T : Object
 		{

@@ -3,13 +3,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		public int buildIndex;
 		public string name;
-		public bool isLoaded { get { return true; } }
 	}
 
 	public static class SceneManager
