@@ -111,9 +111,10 @@ public class mUserProgressManager : Singleton<mUserProgressManager>
 
     public void setUnitLevel(GameObject unit, int unitId)
     {
+        int level = getUnitLevel(unitId);
         foreach (IUnitLevelScalable scalable in unit.GetComponentsInChildren<IUnitLevelScalable>(true))
         {
-            scalable.setLevel(getUnitLevel(unitId));
+            scalable.setLevel(level);
         }
     }
 
