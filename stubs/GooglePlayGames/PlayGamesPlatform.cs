@@ -62,8 +62,6 @@ namespace GooglePlayGames.BasicApi
 	{
 		public class Builder
 		{
-			readonly PlayGamesClientConfiguration config = new PlayGamesClientConfiguration();
-
 			public Builder EnableSavedGames() { return this; }
 
 			public Builder WithInvitationDelegate(InvitationReceivedDelegate invitationDelegate)
@@ -71,7 +69,7 @@ namespace GooglePlayGames.BasicApi
 				return this;
 			}
 
-			public PlayGamesClientConfiguration Build() { return config; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
 		}
 	}
 }

@@ -111,7 +111,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { World.addInvoke(this, methodName, time); }
 
-		public void CancelInvoke() { World.cancelInvoke(this, null); }
+		public void CancelInvoke() { World.cancelInvoke(this); }
 	}
 
 	public class YieldInstruction { }

@@ -144,9 +144,9 @@ namespace UnityEngine
 			invokes.Add(new Invocation { target = target, method = method, at = Time.time + time });
 		}
 
-		internal static void cancelInvoke(MonoBehaviour target, string method)
+		internal static void cancelInvoke(MonoBehaviour target)
 		{
-			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
+			invokes.RemoveAll(i => i.target == target);
 		}
 
 
@@ -178,7 +178,7 @@ namespace UnityEngine
 		static void destroyComponent(Component c, bool active)
 		{
 			if (c.destroyed) return;
-			if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); cancelInvoke(mb, null); }
+			if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); cancelInvoke(mb); }
 			if (active && c.awoken && c is Behaviour b && b.enabled) Behaviour.sendMessage(c, "OnDisable");
 			if (c.awoken) Behaviour.sendMessage(c, "OnDestroy");
 			c.destroyed = true;
