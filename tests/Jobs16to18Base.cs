@@ -61,6 +61,17 @@ public abstract class Jobs16to18Base : GameTest, IDisposable
 		return (g, machine);
 	}
 
+	/// <summary>The lobby's start: this player hosts the level with the other, the transition clears the mission state
+	/// and loads the level, whose objects scene builds.</summary>
+	protected void loadMission(Action<int> scene)
+	{
+		hostWithOther(L);
+		UnityEngine.SceneManagement.SceneManager.hostBuildScene = scene;
+		mSceneManager.startCoopMission();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(L);
+		Engine.Step(.02f);
+	}
+
 	protected static GameObject off(string name, GameObject parent = null)
 	{
 		GameObject g = new GameObject(name);

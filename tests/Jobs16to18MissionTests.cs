@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class Jobs16to18MissionTests : Jobs16to18Base
@@ -39,20 +38,10 @@ public class Jobs16to18MissionTests : Jobs16to18Base
 		enemy.SetActive(true);
 	}
 
-	/// <summary>The lobby's start: the transition clears the mission state and loads the level.</summary>
-	void load()
-	{
-		hostWithOther(L);
-		SceneManager.hostBuildScene = mission;
-		mSceneManager.startCoopMission();
-		SceneManager.LoadScene(L);
-		Engine.Step(.02f);
-	}
-
 	/// <summary>Both scenes load, both players pick a unit and the cloning machine spawns them.</summary>
 	void startMission()
 	{
-		load();
+		loadMission(mission);
 		Assert.Equal(0, Time.timeScale);
 		from(loaded(false));
 		Engine.Step(.02f);
@@ -83,7 +72,7 @@ public class Jobs16to18MissionTests : Jobs16to18Base
 	[Fact]
 	public void messagesFromTheOtherSideMoveHealthDamageTotalsAimAndDeath()
 	{
-		load();
+		loadMission(mission);
 		mCoopEnemyHealthCounter enemy = Object.FindObjectOfType<mCoopEnemyHealthCounter>();
 		from(enemy, 'D', m => m.addUShorts(50));
 		Assert.Equal(1f, bar(enemy, "enemyHealthBar"));

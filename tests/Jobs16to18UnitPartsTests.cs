@@ -66,11 +66,7 @@ public class Jobs16to18UnitPartsTests : Jobs16to18Base
 	/// <summary>Both scenes load and the machine clones this player's charged unit and the other's sniper.</summary>
 	void start()
 	{
-		hostWithOther(L);
-		SceneManager.hostBuildScene = mission;
-		mSceneManager.startCoopMission();
-		SceneManager.LoadScene(L);
-		Engine.Step(.02f);
+		loadMission(mission);
 		from(loaded(false));
 		mSpawnMachineManager.instance.startCloning(0, 1, 0);
 		Engine.Run(2f);
