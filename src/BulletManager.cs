@@ -59,6 +59,7 @@ public class BulletManager : MonoBehaviour,InitiableB
         ended = false;
         explosionIterations = 0;
         GetComponent<Collider2D>().enabled = true;
+        GetComponent<Rigidbody2D>().isKinematic = false;
         if (explodes)
         {
             explosionCollider.enabled = false;

@@ -28,12 +28,13 @@ public class EnemySoldierFollower : MonoBehaviour {
 
     void FixedUpdate()
     {
-        // Disables itself on death, but the rest of this step still runs.
+        // Disables itself on death and skips the rest of this step.
         if (cntrl.dead)
         {
             anim.SetBool("running", false);
             running = false;
             enabled = false;
+            return;
         }
         if (chaseTarget != null)
         {

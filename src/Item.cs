@@ -168,12 +168,11 @@ public abstract class Item : ScriptableObject
     }
 
     /// <summary>
-    /// Only an object whose runtime type is exactly Item passes, so instances of subclasses never
-    /// compare equal here; a null argument throws.
+    /// Any item with the same id is equal, whatever its subclass; a null or non-item is not.
     /// </summary>
     public override bool Equals(object other)
     {
-        if (other.GetType() != typeof(Item))
+        if (!(other is Item))
         {
             return false;
         }

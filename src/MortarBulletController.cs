@@ -227,14 +227,17 @@ public class MortarBulletController : MonoBehaviour
             else
             {
                 ShowRoomController.instance.soldier.GetComponent<Animator>().SetBool("mortarShooting", false);
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(13);
                 ShowRoomController.instance.soldierUI = unitUI;
                 CameraFollow.instance.followEntity = ShowRoomController.instance.soldier;
                 ShowRoomController.instance.soldierUI.GetComponent<Canvas>().enabled = true;
                 ShowRoomController.instance.soldier.GetComponent<Animator>().speed = 1;
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(11, 1);
                 if (ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().currentAmmo == 0)
                 {
                     ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().weaponDrop();
                 }
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(4);
                 ShowRoomController.instance.soldier.GetComponent<Animator>().SetBool("shooting", false); 
             
             }

@@ -55,7 +55,7 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         };
         PlayFabClientAPI.ExecuteCloudScript(request, (res) => {
 
-            resultCallback((ulong)res.FunctionResult);
+            resultCallback(System.Convert.ToUInt64(res.FunctionResult));
         }, OnErrorShared);
     }
 
@@ -71,7 +71,7 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         };
         PlayFabClientAPI.ExecuteCloudScript(request, (res) => {
 
-            resultCallback((ulong)res.FunctionResult);
+            resultCallback(System.Convert.ToUInt64(res.FunctionResult));
         }, OnErrorShared);
     }
 

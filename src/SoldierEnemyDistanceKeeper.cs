@@ -39,10 +39,10 @@ public class SoldierEnemyDistanceKeeper : MonoBehaviour
     // Update is called once per frame
     private void FixedUpdate()
     {
-        // Disabling takes effect after this step, so one more chase or search still runs.
+        // A dead unit disables this and neither chases nor searches again.
         if (cntrl.dead)
             GetComponent<SoldierEnemyDistanceKeeper>().enabled = false;
-        if (chaseTarget != null)
+        else if (chaseTarget != null)
             continueChase();
         else
             checkEnemyPos();

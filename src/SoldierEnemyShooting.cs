@@ -53,12 +53,12 @@ public class SoldierEnemyShooting : MonoBehaviour
                 performShootEnemy();
         }
 
-        // The animator stays frozen while this counts down. Once it goes below zero, speed is
+        // The animator stays frozen while this counts down. Once it reaches zero, speed is
         // restored and the delayed shot fires.
         if (currentAnimWait > 0f)
         {
             currentAnimWait -= Time.deltaTime;
-            if (currentAnimWait < 0f)
+            if (currentAnimWait <= 0f)
             {
                 GetComponent<Animator>().speed = 1f;
                 actualShoot();

@@ -103,7 +103,7 @@ public class UnitsPanelController : MonoBehaviour
             else
             {
                 float leftOver = canvasWidth - wholePanelSize;
-                GetComponent<RectTransform>().offsetMax = new Vector2(canvasWidth - leftOver / 2 - placesTakenTogether, 0);
+                GetComponent<RectTransform>().offsetMax = new Vector2(canvasWidth - leftOver / 2 + placesTakenTogether, 0);
                 GetComponent<RectTransform>().offsetMin = new Vector2(leftOver / 2 + placesTakenTogether, 0);
             }
 

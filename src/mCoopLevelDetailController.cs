@@ -304,7 +304,7 @@ public class mCoopLevelDetailController : MonoBehaviour {
 			coplayerReady = ready;
 			GetComponent<Animator>().SetBool("coready",ready);
 			// The ready sound only plays when the other player gets ready while this one is not.
-			if(!playerReady){
+			if(ready && !playerReady){
 				Singleton<mSfxManager>.Instance.playClip(mSfxClip.READY,1f);
 			}
 		}

@@ -123,7 +123,7 @@ public class mMultiplayerVersionChecker : MonoBehaviour
                 timedOut = true;
                 break;
             }
-            yield return w;
+            yield return null;
         }
 
         if (w.error != null || timedOut)

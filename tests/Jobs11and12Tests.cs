@@ -87,7 +87,7 @@ public class Jobs11and12Tests : GameTest, IDisposable
 		var units = node("Units", null);
 		add<Animator>(units);
 		var panel = node("Panel", units);
-		panel.AddComponent<RectTransform>();
+		add<RectTransform>(panel, ("anchorMin", new Vector2(0.25f, 0)), ("anchorMax", new Vector2(0.75f, 1)));
 		var first = node("First", panel);
 		add<Toggle>(first);
 		add<UnitButtonManager>(first, ("unitNameText", add<Text>(node("Name", first))), ("unitImage", add<Image>(node("Image", first))),
@@ -350,6 +350,8 @@ public class Jobs11and12Tests : GameTest, IDisposable
 		level(sniper, pack);
 		Assert.Equal("Sniper", toggle(1).GetComponent<UnitButtonManager>().unitNameText.text);
 		Assert.True(GameObject.Find("More") != null);
+		var area = UnitsPanelController.instance.GetComponent<RectTransform>();
+		Assert.Equal(1920f, area.offsetMin.x + area.offsetMax.x, 2);
 		var clone = UnitsPanelController.instance.cloneButton;
 		Assert.False(clone.activeSelf);
 		toggle(1).isOn = true;

@@ -113,6 +113,11 @@ public class Jobs13to15Tests : GameTest
 		Assert.Same(gc.player, c.shootTarget);
 		Assert.Equal(0f, e.transform.localEulerAngles.y, 3);
 		Assert.Equal(95, gc.player.GetComponent<HealthCounter>().health);
+		SoldierEnemyShooting gun = comp<SoldierEnemyShooting>(e, ("shootAnim", true), ("afterBurstWait", 0.1f));
+		typeof(SoldierEnemyShooting).GetMethod("performShoot", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gun, null);
+		Engine.Run(0.5f);
+		Assert.Equal(1, e.GetComponent<Animator>().speed);
+		Assert.Equal(90, gc.player.GetComponent<HealthCounter>().health);
 
 		e.GetComponent<HealthCounter>().incrementHealth(-20);
 		e.GetComponent<HealthCounter>().incrementHealth(-20);
@@ -121,7 +126,7 @@ public class Jobs13to15Tests : GameTest
 		Assert.True(e.GetComponent<Animator>().GetBool("dead"));
 		Assert.False(e.GetComponent<Collider2D>().enabled);
 		Engine.Run(1.5f);
-		Assert.Equal(95, gc.player.GetComponent<HealthCounter>().health);
+		Assert.Equal(90, gc.player.GetComponent<HealthCounter>().health);
 
 		c.dieFinal();
 		Engine.Run(0.9f);
@@ -168,6 +173,12 @@ public class Jobs13to15Tests : GameTest
 		Assert.Same(gc.player, f.GetComponent<SoldierEnemyController>().shootTarget);
 		Assert.InRange(top, 1.9f, 2.1f);
 		Assert.InRange(low, -0.1f, 0.1f);
+
+		gc.player.transform.position = new Vector3(-2, 0, 0);
+		f.GetComponent<HealthCounter>().incrementHealth(-20);
+		run(0.4f);
+		Assert.False(f.GetComponent<Animator>().GetBool("running"));
+		Assert.InRange(f.transform.position.x, 2.9f, 3.1f);
 	}
 
 	[Fact]
@@ -220,6 +231,7 @@ public class Jobs13to15Tests : GameTest
 		e.transform.position = new Vector3(12, 0, 0);
 		s.performShoot();
 		Assert.True(shot.gameObject.activeSelf);
+		Assert.False(shot.GetComponent<Rigidbody2D>().isKinematic);
 		Engine.Run(1);
 		Assert.InRange(shot.transform.position.x, 9.5f, 10f);
 		Assert.Equal(15, e.GetComponent<HealthCounter>().health);

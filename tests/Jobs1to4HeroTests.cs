@@ -39,6 +39,7 @@ public class Jobs1to4HeroTests : Jobs1to4Test
 		hero().unlockItem(101);
 		hero().EquipItem(ItemType.HEAD, helmet);
 		Assert.Same(helmet, hero().getCurrentHero().Head);
+		Assert.True(hero().getCurrentHero().Head.Equals(helmet));
 		Assert.True(hero().isItemEquipped(helmet));
 		Assert.Equal(101, PersistedValue.getPersistedValue("1ekviptH", 0, true).getValue());
 

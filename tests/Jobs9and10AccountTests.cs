@@ -204,7 +204,7 @@ public class Jobs9and10Account : GameTest
 		for (int i = 0; i < 2000 && !animator.GetBool(until); i++)
 		{
 			Engine.Step(0.02f);
-			Thread.Sleep(2);
+			Thread.Sleep(20);
 		}
 		return animator;
 	}
@@ -221,6 +221,7 @@ public class Jobs9and10Account : GameTest
 			while (server.IsListening)
 			{
 				HttpListenerContext c = server.GetContext();
+				if (reply == null) continue;
 				byte[] body = Encoding.UTF8.GetBytes(reply);
 				c.Response.OutputStream.Write(body, 0, body.Length);
 				c.Response.Close();
@@ -231,6 +232,10 @@ public class Jobs9and10Account : GameTest
 			reply = "mpstopped";
 			Assert.True(checkVersion(url, "stopped").GetBool("stopped"));
 			Assert.True(checkVersion("http://127.0.0.1:" + freePort() + "/", "notconnected").GetBool("notconnected"));
+			reply = null;
+			float asked = Time.realtimeSinceStartup;
+			Assert.True(checkVersion(url, "notconnected").GetBool("notconnected"));
+			Assert.InRange(Time.realtimeSinceStartup - asked, 4f, 4.1f);
 			reply = "2";
 			Assert.True(checkVersion(url, "outdated").GetBool("outdated"));
 			reply = "1";

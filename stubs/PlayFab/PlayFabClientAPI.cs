@@ -1,6 +1,7 @@
 // Stands in for the PlayFab client SDK: each call goes to the in-memory game server (PlayFabServer) and answers on a later frame.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using PlayFab.ClientModels;
 
 namespace PlayFab
@@ -148,7 +149,8 @@ namespace PlayFab
 
 		public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
 		{
-			call(() => new ExecuteCloudScriptResult { FunctionResult = PlayFabServer.run(request.FunctionName, request.FunctionParameter) }, resultCallback, errorCallback);
+			// The function's result travels as JSON, so a number comes back as a long or a double.
+			call(() => new ExecuteCloudScriptResult { FunctionResult = JsonConvert.DeserializeObject(JsonConvert.SerializeObject(PlayFabServer.run(request.FunctionName, request.FunctionParameter))) }, resultCallback, errorCallback);
 		}
 	}
 }
