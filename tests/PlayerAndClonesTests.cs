@@ -11,12 +11,12 @@ using Object = UnityEngine.Object;
 
 /// <summary>A single-player level as its scene holds it: camera with GameController, clones, cloning
 /// machine, ground, units panel; the unit pack, its clone and bullets are prefab assets.</summary>
-public class Jobs11and12Tests : GameTest, IDisposable
+public class PlayerAndClonesTests : GameTest, IDisposable
 {
 	GameObject assets, pack, bullet;
 	GameController gc;
 
-	public Jobs11and12Tests()
+	public PlayerAndClonesTests()
 	{
 		GameController.movementRecords.Clear();
 		assets = node("Assets", null);

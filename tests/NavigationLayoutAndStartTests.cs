@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs19to22Tests : GameTest
+public class NavigationLayoutAndStartTests : GameTest
 {
 	// a component whose Inspector fields are set before its Awake
 	static T placed<T>(GameObject go, System.Action<T> inspector) where T : Component

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class Jobs13to15Tests : GameTest
+public class EnemiesWeaponsAndShowroomTests : GameTest
 {
 	// A scene object, inactive until the test has set its fields as the Inspector would.
 	static GameObject obj(string name, float x, float y, params Type[] types)

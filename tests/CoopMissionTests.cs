@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Jobs16to18MissionTests : Jobs16to18Base
+public class CoopMissionTests : CoopTest
 {
 	mPlayerHealthCounter mine, theirs;
 

@@ -15,7 +15,7 @@ static class J910
 	}
 }
 
-public class Jobs9and10Ads : GameTest
+public class AdsTests : GameTest
 {
 	[Fact]
 	public void adsStayOffUntilTheDialogSavesTheChoiceAndTheToggleFollows()

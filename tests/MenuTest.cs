@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>Jobs 1 to 4: scene objects wired as the Inspector would, and quests untracked after each test.</summary>
-public abstract class Jobs1to4Test : GameTest, IDisposable
+/// <summary>Menu scene objects wired as the Inspector would, and quests untracked after each test.</summary>
+public abstract class MenuTest : GameTest, IDisposable
 {
 
 	public new void Dispose()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class Jobs1to4ShopTests : Jobs1to4Test
+public class ShopTests : MenuTest
 {
 	[Fact]
 	public void unitsItemsAndHeroTypesBoughtStayBoughtAcrossARestart()

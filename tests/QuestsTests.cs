@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class Jobs1to4QuestsTests : Jobs1to4Test
+public class QuestsTests : MenuTest
 {
 	[Fact]
 	public void questArrivesAfterTheWaitIsShownTrackedCompletedAndPaid()

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs16to18UnitPartsTests : Jobs16to18Base
+public class CoopUnitPartsTests : CoopTest
 {
 
 	static GameObject child(GameObject parent, string name, bool active = true)

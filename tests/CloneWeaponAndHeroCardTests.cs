@@ -6,8 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Parts of jobs 2, 12 and 14: clones replaying weapon actions and the carried flower, the hero's weapon card.</summary>
-public class Jobs11to14PartsTests : GameTest
+/// <summary>Clones replaying weapon actions and the carried flower, the hero's weapon card.</summary>
+public class CloneWeaponAndHeroCardTests : GameTest
 {
 	static AmmoCounter ammo(GameObject u, int count)
 	{

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>Scene building and the other player's side for the co-op and skirmish tests.</summary>
-public abstract class Jobs16to18Base : GameTest, IDisposable
+public abstract class CoopTest : GameTest, IDisposable
 {
 	const BindingFlags BF = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 	protected PhotonPlayer other;

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs1to4CoopProgressTests : Jobs1to4Test
+public class CoopProgressTests : MenuTest
 {
 	[Fact]
 	public void levelCardsLockByStarsAndOpenTheDetailOrTheLockedDialog()

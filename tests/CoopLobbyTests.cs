@@ -4,7 +4,7 @@ using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
-public class Jobs16to18LobbyTests : Jobs16to18Base
+public class CoopLobbyTests : CoopTest
 {
 	[Fact]
 	public void randomMatchConnectsTradesRecordsAndStartsTheMissionWhenBothAreReady()

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs5to8Tests : GameTest
+public class ProgressAnticheatingAbTestingAndEnergyTests : GameTest
 {
 	static GlobalCallbacksManager callbacks { get { return Singleton<GlobalCallbacksManager>.Instance; } }
 

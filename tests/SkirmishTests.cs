@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 using UnityEngine;
 using Xunit;
 
-public class Jobs16to18SkirmishTests : Jobs16to18Base
+public class SkirmishTests : CoopTest
 {
 	MultiplayerGameController game;
 	MultiplayerMachinePicker picker;

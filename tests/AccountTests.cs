@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs9and10Account : GameTest
+public class AccountTests : GameTest
 {
 	static PlayfabManager pf { get { return PlayfabManager.Instance; } }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs1to4HeroTests : Jobs1to4Test
+public class HeroTests : MenuTest
 {
 	static HeroProgressManager hero() { return mUserProgressManager.Instance.getHeroProgress(); }
 
