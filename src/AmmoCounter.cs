@@ -62,7 +62,7 @@ public class AmmoCounter : MonoBehaviour
         {
             // The player's weapon switch is recorded in the position tracker.
             if (GameController.instance != null)
-                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(17);
+                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(unitActions.setSecondWeapon);
         }
     }
     public void minusAmmo()

@@ -44,11 +44,11 @@ public class MortarBulletController : MonoBehaviour
         if(GameController.instance!=null)
         {
             GameController.instance.player.GetComponent<Animator>().SetBool("mortarShooting", true);
-            GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(12);
+            GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(unitActions.mortarShootingStart);
             GameController.instance.GetComponent<CameraFollow>().followEntity = gameObject;
             GameController.instance.UnitUI.GetComponent<Canvas>().enabled = false;
             GameController.instance.player.GetComponent<Animator>().speed = 0;
-            GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(11, 0);
+            GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange, 0);
 
             
 
@@ -76,11 +76,11 @@ public class MortarBulletController : MonoBehaviour
         }else
         {
             ShowRoomController.instance.soldier.GetComponent<Animator>().SetBool("mortarShooting", true);
-            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(12);
+            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(unitActions.mortarShootingStart);
             CameraFollow.instance.followEntity = gameObject;
             ShowRoomController.instance.soldierUI.GetComponent<Canvas>().enabled = false;
             ShowRoomController.instance.soldier.GetComponent<Animator>().speed = 0;
-            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(11, 0);
+            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange, 0);
 
 
 
@@ -206,12 +206,12 @@ public class MortarBulletController : MonoBehaviour
             if (!GameController.instance.playerDead)
             {
                 GameController.instance.player.GetComponent<Animator>().SetBool("mortarShooting", false);
-                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(13);
+                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(unitActions.mortarShootingStop);
                 GameController.instance.UnitUI = unitUI;
                 GameController.instance.GetComponent<CameraFollow>().followEntity = GameController.instance.player;
                 GameController.instance.UnitUI.GetComponent<Canvas>().enabled = true;
                 GameController.instance.player.GetComponent<Animator>().speed = 1;
-                GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(11, 1);
+                GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange, 1);
                 
 
                 // An empty launcher is dropped only after control has been handed back.
@@ -219,7 +219,7 @@ public class MortarBulletController : MonoBehaviour
                 {
                     GameController.instance.player.GetComponent<AmmoCounter>().weaponDrop();
                 }
-                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(4);
+                GameController.instance.player.GetComponent<UnitPositionTracker>().addAction(unitActions.stopShoot);
                 GameController.instance.player.GetComponent<Animator>().SetBool("shooting", false);
             }
 
@@ -227,17 +227,17 @@ public class MortarBulletController : MonoBehaviour
             else
             {
                 ShowRoomController.instance.soldier.GetComponent<Animator>().SetBool("mortarShooting", false);
-                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(13);
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(unitActions.mortarShootingStop);
                 ShowRoomController.instance.soldierUI = unitUI;
                 CameraFollow.instance.followEntity = ShowRoomController.instance.soldier;
                 ShowRoomController.instance.soldierUI.GetComponent<Canvas>().enabled = true;
                 ShowRoomController.instance.soldier.GetComponent<Animator>().speed = 1;
-                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(11, 1);
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange, 1);
                 if (ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().currentAmmo == 0)
                 {
                     ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().weaponDrop();
                 }
-                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(4);
+                ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addAction(unitActions.stopShoot);
                 ShowRoomController.instance.soldier.GetComponent<Animator>().SetBool("shooting", false); 
             
             }
@@ -253,11 +253,11 @@ public class MortarBulletController : MonoBehaviour
         if (GameController.instance != null)
         {
             // The shell is spawned 100 units above the camera position, which follows the marker.
-            GameController.instance.player.GetComponent<UnitPositionTracker>().addPosition(10,new Vector3(GameController.instance.transform.position.x, GameController.instance.transform.position.y+100, 0));
+            GameController.instance.player.GetComponent<UnitPositionTracker>().addPosition(unitActions.changeShootPlace,new Vector3(GameController.instance.transform.position.x, GameController.instance.transform.position.y+100, 0));
             GameController.instance.player.GetComponent<AmmoCounter>().currentAmmo--;
             ammoText.text = "" + GameController.instance.player.GetComponent<AmmoCounter>().currentAmmo;
             GameController.instance.player.GetComponent<Animator>().speed = 1;
-            GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(11,1);
+            GameController.instance.player.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange,1);
             
 
             pointerSprite.SetActive(false);
@@ -281,7 +281,7 @@ public class MortarBulletController : MonoBehaviour
             ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().currentAmmo--;
             ammoText.text = "" + ShowRoomController.instance.soldier.GetComponent<AmmoCounter>().currentAmmo;
             ShowRoomController.instance.soldier.GetComponent<Animator>().speed = 1;
-            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(11,1);
+            ShowRoomController.instance.soldier.GetComponent<UnitPositionTracker>().addFloat(unitActions.speedChange,1);
 
 
             pointerSprite.SetActive(false);

@@ -34,7 +34,7 @@ public class UnitPositionTracker : MonoBehaviour {
 	/// </summary>
 	public void addRotation (Vector3 rot){
 		if (track) {
-			GameController.instance.currentRecord.addMove (new Move(20, time,rot));
+			GameController.instance.currentRecord.addMove (new Move(unitActions.setRotation, time,rot));
 		}
 	}
 	public void addFloat(int type, float flt){

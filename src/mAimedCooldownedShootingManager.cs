@@ -26,7 +26,7 @@ public class mAimedCooldownedShootingManager : mUnitCooldownedShootingManager, m
         animator.SetFloat("aimingAngle", angle);
         if (hasAuthority()) {
             // Only the owner records aim into the unit recording.
-            recorder.recordFloatAnimation(2, angle);
+            recorder.recordFloatAnimation(mUnitFloatAnimationRecord.AIMING, angle);
         }
     }
 
