@@ -58,7 +58,7 @@ public class ChartboostManager : Singleton<ChartboostManager>
         return false;
     }
 
-    private void rewardedVideoCompleted(CBLocation arg1, int arg2)
+    private void rewardedVideoCompleted(CBLocation location, int reward)
     {
         if (videoRewardAction != null)
         {

@@ -131,7 +131,7 @@ public abstract class Item : ScriptableObject
 
     public float getDamage()
     {
-        return (float) damage;
+        return damage;
     }
 
     /// <summary>

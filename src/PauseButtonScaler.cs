@@ -9,7 +9,7 @@ public class PauseButtonScaler : MonoBehaviour {
 	void Awake () {
 		float optimalSize = GetComponent<RectTransform> ().anchorMax.y - GetComponent<RectTransform> ().anchorMin.y;
 		// Example: height 0.1, 1920x1080 screen, parent from 0.8: 0.1*1080*0.2/1920 = 0.01125.
-		optimalSize *= ((float)Screen.height*(1 - transform.parent.GetComponent<RectTransform> ().anchorMin.y ) / (float)Screen.width);
+		optimalSize *= ((float)Screen.height*(1 - transform.parent.GetComponent<RectTransform> ().anchorMin.y ) / Screen.width);
 		GetComponent <RectTransform> ().anchorMin = new Vector2(GetComponent <RectTransform> ().anchorMax.x - optimalSize, GetComponent <RectTransform> ().anchorMin.y);
 	}
 }

@@ -7,7 +7,7 @@ public class PausePanelScaler : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		float optimalSize = GetComponent<RectTransform> ().anchorMax.y - GetComponent<RectTransform> ().anchorMin.y;
-		optimalSize *= ((float)Screen.height / (float)Screen.width);
+		optimalSize *= ((float)Screen.height / Screen.width);
 		// Example: height 0.5 on 1920x1080 gives width 0.73, so anchors run from about 0.134 to
 		// 0.866.
 		optimalSize *= 2.6f;

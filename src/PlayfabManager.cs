@@ -217,16 +217,16 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         });
     }
 
-    private void registerSuccess(RegisterPlayFabUserResult obj) {
-        playfabId = obj.PlayFabId;
-        print("PLAYFAB REGISTERED IN " + obj.PlayFabId);
+    private void registerSuccess(RegisterPlayFabUserResult result) {
+        playfabId = result.PlayFabId;
+        print("PLAYFAB REGISTERED IN " + result.PlayFabId);
         ToastMessageManager.showMessage("Account created");
 
         StartCoroutine(onLogin());
     }
 
-    private void loginSuccess(LoginResult obj) {
-        playfabId = obj.PlayFabId;
+    private void loginSuccess(LoginResult result) {
+        playfabId = result.PlayFabId;
         StartCoroutine(onLogin());
     }
 
@@ -235,23 +235,23 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         bool accountInfoDone = false;
         PlayFabClientAPI.GetAccountInfo(new GetAccountInfoRequest() {
             PlayFabId = playfabId
-        }, obj => {
+        }, result => {
             accountInfoDone = true;
-            accountInfoResult(obj);
-        }, obj => {
+            accountInfoResult(result);
+        }, error => {
             accountInfoDone = true;
-            OnPlayFabError(obj);
+            OnPlayFabError(error);
         });
 
         bool pohotonTokenDone = false;
         PlayFabClientAPI.GetPhotonAuthenticationToken(new GetPhotonAuthenticationTokenRequest() {
             PhotonApplicationId = "YOUR_PHOTON_APP_ID"
-        }, obj => {
+        }, result => {
             pohotonTokenDone = true;
-            OnPhotonAuthenticationSuccess(obj);
-        }, obj => {
+            OnPhotonAuthenticationSuccess(result);
+        }, error => {
             pohotonTokenDone = true;
-            OnPlayFabError(obj);
+            OnPlayFabError(error);
         });
 
         while (true) {
@@ -270,32 +270,32 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         Singleton<PlayerRewardingManager>.Instance.checkForRewards();
     }
 
-    private void accountInfoResult(GetAccountInfoResult obj) {
-        print("logged username - " + obj.AccountInfo.TitleInfo.DisplayName);
-        createdTime = obj.AccountInfo.Created;
-        nickname = obj.AccountInfo.TitleInfo.DisplayName;
+    private void accountInfoResult(GetAccountInfoResult result) {
+        print("logged username - " + result.AccountInfo.TitleInfo.DisplayName);
+        createdTime = result.AccountInfo.Created;
+        nickname = result.AccountInfo.TitleInfo.DisplayName;
     }
 
-    private void OnPhotonAuthenticationSuccess(GetPhotonAuthenticationTokenResult obj) {
+    private void OnPhotonAuthenticationSuccess(GetPhotonAuthenticationTokenResult result) {
         print("PHOTON TOKEN RECEIVED");
-        photonToken = obj.PhotonCustomAuthenticationToken;
+        photonToken = result.PhotonCustomAuthenticationToken;
     }
 
-    private void loginError(PlayFabError obj) {
-        if (obj.Error == PlayFabErrorCode.AccountNotFound && email != null) {
+    private void loginError(PlayFabError error) {
+        if (error.Error == PlayFabErrorCode.AccountNotFound && email != null) {
             registerWithEmail(email, password);
             return;
         }
-        loginAction(false, obj.Error);
-        print("PLAYFAB LOGIN FAILED " + obj.ErrorMessage);
+        loginAction(false, error.Error);
+        print("PLAYFAB LOGIN FAILED " + error.ErrorMessage);
     }
 
     public System.DateTime getCreatedTime() {
         return createdTime;
     }
 
-    private void OnPlayFabError(PlayFabError obj) {
-        throw new System.Exception(obj.ErrorMessage);
+    private void OnPlayFabError(PlayFabError error) {
+        throw new System.Exception(error.ErrorMessage);
     }
 
     public void registerReferral(string inviterId, string advertisingId) {
@@ -382,12 +382,12 @@ public class PlayfabManager : Singleton<PlayfabManager> {
         PlayFabClientAPI.ExecuteCloudScript(request, inviteResponse, OnErrorShared);
     }
 
-    private void inviteResponse(ExecuteCloudScriptResult obj) {
+    private void inviteResponse(ExecuteCloudScriptResult result) {
 
     }
 
-    private void OnErrorShared(PlayFabError obj) {
-        print("Tak se to dojebalo - " + obj.ErrorDetails + " - " + obj.ErrorMessage);
+    private void OnErrorShared(PlayFabError error) {
+        print("Tak se to dojebalo - " + error.ErrorDetails + " - " + error.ErrorMessage);
     }
 
     public void setStatistic(string name, int value, System.Action successCallback = null) {

@@ -120,11 +120,11 @@ public class SoldierEnemyController : MonoBehaviour
                 }
             }
 
-            // num is the signed horizontal offset; a positive value means the target is to the
+            // offsetX is the signed horizontal offset; a positive value means the target is to the
             // right.
-            float num = shootTarget.transform.position.x - transform.position.x;
-            // Both bounds are exclusive: minShootDistance < |num| < shootDistance.
-            if (Mathf.Abs(num) < shootDistance && minShootDistance < Mathf.Abs(num))
+            float offsetX = shootTarget.transform.position.x - transform.position.x;
+            // Both bounds are exclusive: minShootDistance < |offsetX| < shootDistance.
+            if (Mathf.Abs(offsetX) < shootDistance && minShootDistance < Mathf.Abs(offsetX))
             {
                 shootingMgr.shoot(true, shootTarget.transform.position);
                 if (animateShoot && !animshoot)
@@ -136,12 +136,12 @@ public class SoldierEnemyController : MonoBehaviour
 
                 if (turn)
                 {
-                    if (facingRight && num < 0f)
+                    if (facingRight && offsetX < 0f)
                     {
                         facingRight = false;
                         flip();
                     }
-                    else if (!facingRight && num > 0f)
+                    else if (!facingRight && offsetX > 0f)
                     {
                         facingRight = true;
                         flip();
@@ -181,9 +181,9 @@ public class SoldierEnemyController : MonoBehaviour
             if (shootingMgr.aim && !checkTargetY)
             {
                 // Aiming shooters use straight-line distance. For example, dx 3 and dy 4 give 5.
-                float num = Mathf.Sqrt(Mathf.Pow(trget.transform.position.x - transform.position.x, 2f) +
+                float distance = Mathf.Sqrt(Mathf.Pow(trget.transform.position.x - transform.position.x, 2f) +
                                        Mathf.Pow(trget.transform.position.y - transform.position.y, 2f));
-                if (num < shootDistance && minShootDistance < num)
+                if (distance < shootDistance && minShootDistance < distance)
                 {
                     shootTarget = trget;
                     return true;
@@ -218,7 +218,7 @@ public class SoldierEnemyController : MonoBehaviour
         anim.speed = 1f;
         GetComponent<HealthCounter>().deactivate();
         gameObject.GetComponent<Collider2D>().enabled = false;
-        if ((bool) GetComponent<EnemySoldierMovement>())
+        if (GetComponent<EnemySoldierMovement>())
             GetComponent<EnemySoldierMovement>().enabled = false;
         if (null != onEnemyKilled)
             onEnemyKilled(unitId);

@@ -28,7 +28,7 @@ public class SoldierEnemyDistanceKeeper : MonoBehaviour
         animator = GetComponent<Animator>();
         // cntrl and shootingMgr are only assigned when SoldierEnemyShooting is present, yet
         // FixedUpdate and stopRun use them.
-        if ((bool) GetComponent<SoldierEnemyShooting>())
+        if (GetComponent<SoldierEnemyShooting>())
         {
             cntrl = GetComponent<SoldierEnemyController>();
             shootingMgr = GetComponent<SoldierEnemyShooting>();
@@ -50,22 +50,22 @@ public class SoldierEnemyDistanceKeeper : MonoBehaviour
 
     private void continueChase()
     {
-        // move subtracts its delta, so a target on the right (num > 0) drives the unit left, away
+        // move subtracts its delta, so a target on the right (offsetX > 0) drives the unit left, away
         // from it.
-        float num = chaseTarget.transform.position.x - transform.position.x;
-        if (Mathf.Abs(num) > runOutterDest)
+        float offsetX = chaseTarget.transform.position.x - transform.position.x;
+        if (Mathf.Abs(offsetX) > runOutterDest)
         {
             chaseTarget = null;
             stopRun();
         }
-        else if (num > 0f)
+        else if (offsetX > 0f)
             move(runSpeed * Time.fixedDeltaTime);
         else
             move(-runSpeed * Time.fixedDeltaTime);
         // With turn, the unit keeps facing the target while it backs away.
         if (turn)
         {
-            if (num < 0f)
+            if (offsetX < 0f)
             {
                 if (cntrl.facingRight)
                 {
@@ -121,15 +121,15 @@ public class SoldierEnemyDistanceKeeper : MonoBehaviour
             return false;
         if (checkY)
         {
-            float num = Mathf.Abs(trget.transform.position.y - transform.position.y);
+            float distanceY = Mathf.Abs(trget.transform.position.y - transform.position.y);
             // The allowed vertical gap shrinks as the target's yOffset grows. For example,
             // YmaxOffset 1 and yOffset 0.5 allow 0.5.
-            if (num > YmaxOffset - trget.GetComponent<UnitHeightOffset>().yOffset)
+            if (distanceY > YmaxOffset - trget.GetComponent<UnitHeightOffset>().yOffset)
                 return false;
         }
 
-        float num2 = Mathf.Abs(trget.transform.position.x - transform.position.x);
-        if (num2 < runInnerDest)
+        float distanceX = Mathf.Abs(trget.transform.position.x - transform.position.x);
+        if (distanceX < runInnerDest)
         {
             chaseTarget = trget;
             startRun();

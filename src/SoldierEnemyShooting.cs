@@ -33,7 +33,7 @@ public class SoldierEnemyShooting : MonoBehaviour
     {
         if (poolable)
             bulletPool = new BulletPool(bulletPrefab);
-        if ((bool) GetComponent<Animator>())
+        if (GetComponent<Animator>())
             anim = GetComponent<Animator>();
         cntrl = GetComponent<SoldierEnemyController>();
         // Forces shooting off at start, whatever the inspector value.
@@ -116,57 +116,57 @@ public class SoldierEnemyShooting : MonoBehaviour
 
     private void actualShoot()
     {
-        GameObject gameObject;
+        GameObject bullet;
         if (poolable)
-            gameObject = bulletPool.getBullet();
+            bullet = bulletPool.getBullet();
         else
-            gameObject = Instantiate(bulletPrefab);
-        gameObject.transform.position = shootPlace.transform.position;
-        gameObject.transform.localEulerAngles = transform.localEulerAngles;
+            bullet = Instantiate(bulletPrefab);
+        bullet.transform.position = shootPlace.transform.position;
+        bullet.transform.localEulerAngles = transform.localEulerAngles;
         // Only one placement mode applies, in this order: aimBullet sets the bullet's target, aim
         // copies the shootPlace rotation, teleportAim moves the bullet onto the target plus
         // teleportAimYOffset.
         if (aimBullet)
-            gameObject.GetComponent<BulletEnemyManager>().targetPlace = shootTarget;
+            bullet.GetComponent<BulletEnemyManager>().targetPlace = shootTarget;
         else if (aim && !aimBullet)
-            gameObject.transform.eulerAngles = shootPlace.transform.eulerAngles;
+            bullet.transform.eulerAngles = shootPlace.transform.eulerAngles;
         else if (teleportAim)
-            gameObject.transform.position = new Vector3(shootTarget.x, shootTarget.y + teleportAimYOffset, 0f);
+            bullet.transform.position = new Vector3(shootTarget.x, shootTarget.y + teleportAimYOffset, 0f);
 
         // Pooled bullets are reused, so every InitiableB on them is reinitialised.
         if (poolable)
-            foreach (InitiableB initiableB in gameObject.GetComponents<InitiableB>()) 
+            foreach (InitiableB initiableB in bullet.GetComponents<InitiableB>()) 
                 initiableB.InitB();
     }
 
     private void adjustAngle()
     {
-        Vector3 vector = shootTarget - shootPlace.transform.position;
-        vector.z = 0f;
-        vector.Normalize();
-        // 57.29578 converts radians to degrees. The result lies in [90, 450) and is folded so that
-        // down maps to 0, horizontal to 90 and up to 180.
-        float num = Quaternion.Euler(0f, 0f, Mathf.Atan2(vector.y, vector.x) * 57.29578f).eulerAngles.z + 90f;
+        Vector3 direction = shootTarget - shootPlace.transform.position;
+        direction.z = 0f;
+        direction.Normalize();
+        // The result lies in [90, 450) and is folded so that down maps to 0, horizontal to 90 and
+        // up to 180.
+        float angle = Quaternion.Euler(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg).eulerAngles.z + 90f;
 
-        if (num > 180f)
-            num -= (num - 180f) * 2f;
-        num = Mathf.Abs(num);
+        if (angle > 180f)
+            angle -= (angle - 180f) * 2f;
+        angle = Mathf.Abs(angle);
         // aimRadius scales how far from horizontal the value may go. At 180 nothing changes; at
         // 90, straight up gives 270.
-        num = 90f + (num - 90f) / (aimRadius / 180f);
+        angle = 90f + (angle - 90f) / (aimRadius / 180f);
 
         if (adjustAimSlowly)
         {
-            float num2 = anim.GetFloat("aimingAngle");
-            // aimingAngle is num / 180 and changes by at most adjustAimSpeed per second. Otherwise
+            float currentAim = anim.GetFloat("aimingAngle");
+            // aimingAngle is angle / 180 and changes by at most adjustAimSpeed per second. Otherwise
             // it closes 10% of the gap each step.
-            anim.SetFloat("aimingAngle", Mathf.Clamp(num / 180f, num2 - Time.fixedDeltaTime * adjustAimSpeed,
-                num2 + Time.fixedDeltaTime * adjustAimSpeed));
+            anim.SetFloat("aimingAngle", Mathf.Clamp(angle / 180f, currentAim - Time.fixedDeltaTime * adjustAimSpeed,
+                currentAim + Time.fixedDeltaTime * adjustAimSpeed));
             return;
         }
 
         anim.SetFloat("aimingAngle",
-            Mathf.Lerp(anim.GetFloat("aimingAngle"), num / 180f, 0.1f));
+            Mathf.Lerp(anim.GetFloat("aimingAngle"), angle / 180f, 0.1f));
     }
 
     public void stopShootAnim()

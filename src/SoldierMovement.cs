@@ -179,7 +179,7 @@ public class SoldierMovement : MonoBehaviour
                 anim.SetBool("jumping", true);
                 tracker.addAction(unitActions.startJump);
                 body.velocity = new Vector2(body.velocity.x, jumpSpeed);
-                if (!(jumpSound != null)) return;
+                if (jumpSound == null) return;
                 if (!jumpSound.isPlaying)
                     jumpSound.Play();
             }
@@ -215,7 +215,7 @@ public class SoldierMovement : MonoBehaviour
         anim.SetBool("jumping", false);
         anim.SetBool("dead", true);
         anim.speed = 1f;
-        if ((bool) GetComponent<SoldierShooting>())
+        if (GetComponent<SoldierShooting>())
         {
             GetComponent<SoldierShooting>().shoot(false);
             GetComponent<SoldierShooting>().alive = false;

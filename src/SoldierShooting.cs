@@ -131,42 +131,42 @@ public class SoldierShooting : MonoBehaviour
             }
 
         // Rate-limited to one bullet per shootInterval, however often this is called.
-        if (!(nextShot < Time.time)) return;
+        if (nextShot >= Time.time) return;
         nextShot = Time.time + shootInterval;
-        GameObject gameObject;
+        GameObject bullet;
         if (poolable)
-            gameObject = bulletPool.getBullet();
+            bullet = bulletPool.getBullet();
         else
-            gameObject = Instantiate(bulletPrefab);
-        gameObject.transform.position = shootPlace.transform.position;
+            bullet = Instantiate(bulletPrefab);
+        bullet.transform.position = shootPlace.transform.position;
         // setRotation copies the shootPlace rotation. Otherwise setDirection sets Y to 0 or 180
         // from the shooter's facing.
         if (setRotation)
-            gameObject.transform.eulerAngles = shootPlace.transform.eulerAngles;
+            bullet.transform.eulerAngles = shootPlace.transform.eulerAngles;
         else if (setDirection)
         {
             if (!isPlayer)
             {
                 if (ally.facingRight)
-                    gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, 0f,
-                        gameObject.transform.localEulerAngles.z);
+                    bullet.transform.localEulerAngles = new Vector3(bullet.transform.localEulerAngles.x, 0f,
+                        bullet.transform.localEulerAngles.z);
                 else
-                    gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, 180f,
-                        gameObject.transform.localEulerAngles.z);
+                    bullet.transform.localEulerAngles = new Vector3(bullet.transform.localEulerAngles.x, 180f,
+                        bullet.transform.localEulerAngles.z);
             }
             else
             {
                 if (plr.facingRight)
-                    gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, 0f,
-                        gameObject.transform.localEulerAngles.z);
+                    bullet.transform.localEulerAngles = new Vector3(bullet.transform.localEulerAngles.x, 0f,
+                        bullet.transform.localEulerAngles.z);
                 else
-                    gameObject.transform.localEulerAngles = new Vector3(gameObject.transform.localEulerAngles.x, 180f,
-                        gameObject.transform.localEulerAngles.z);
+                    bullet.transform.localEulerAngles = new Vector3(bullet.transform.localEulerAngles.x, 180f,
+                        bullet.transform.localEulerAngles.z);
             }
         }
 
         if (poolable)
-            foreach (var initiableB in gameObject.GetComponents<InitiableB>()) 
+            foreach (var initiableB in bullet.GetComponents<InitiableB>()) 
                 initiableB.InitB();
     }
 }

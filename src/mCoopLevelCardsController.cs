@@ -15,7 +15,7 @@ public class mCoopLevelCardsController : MonoBehaviour {
 	/// </summary>
 	private void createCards(){
 		foreach(CoopLevel coop in mCoopLevelsSettings.getSettings().getLevels()){
-			GameObject card = (GameObject)Instantiate(cardTemplate);
+			GameObject card = Instantiate(cardTemplate);
 			card.transform.SetParent(cardTemplate.transform.parent,false);
 			card.GetComponent<mCoopLevelCardController>().setup(coop);
 		}

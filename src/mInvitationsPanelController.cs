@@ -45,7 +45,7 @@ public class mInvitationsPanelController : MonoBehaviour {
 		renderedInvitations = new List<GameObject>();
 		invitationTemplate.gameObject.SetActive(false);
 		foreach(Invitation invite in Singleton<mInvitationsManager>.Instance.getCurrentInvitations()){
-			GameObject cha = (GameObject)Instantiate(invitationTemplate.gameObject);
+			GameObject cha = Instantiate(invitationTemplate.gameObject);
 			cha.transform.SetParent(invitationTemplate.transform.parent,false);
 			cha.GetComponent<mInvitationCardController>().setup(invite);
 			renderedInvitations.Add(cha);

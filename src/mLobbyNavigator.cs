@@ -42,7 +42,7 @@ public class mLobbyNavigator : mSceneNavigator
 
     public void StartMission(int buildIndex)
     {
-        Singleton<mSceneTransitionManager>.Instance.goToScene(buildIndex, new System.Action(mSceneManager.startCoopMission));
+        Singleton<mSceneTransitionManager>.Instance.goToScene(buildIndex, mSceneManager.startCoopMission);
     }
 
     public override void GoBack()

@@ -20,7 +20,7 @@ public abstract class mPanelNavigator : MonoBehaviour
 	{
 		// exit runs as the transition's callback, so the panel is destroyed only after the
 		// transition completes.
-		Singleton<mSceneTransitionManager>.Instance.goToScene(-1, new System.Action(exit));
+		Singleton<mSceneTransitionManager>.Instance.goToScene(-1, exit);
     }
 
     protected virtual void exit()

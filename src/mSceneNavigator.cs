@@ -31,7 +31,7 @@ public abstract class mSceneNavigator : MonoBehaviour
 
     public void showQuests()
     {
-        Singleton<mSceneTransitionManager>.Instance.goToScene(-1, new System.Action(openQuests));
+        Singleton<mSceneTransitionManager>.Instance.goToScene(-1, openQuests);
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public abstract class mSceneNavigator : MonoBehaviour
 
     public void showFriendSelection()
     {
-        Singleton<mSceneTransitionManager>.Instance.goToScene(-1, new System.Action(openFriendSelection));
+        Singleton<mSceneTransitionManager>.Instance.goToScene(-1, openFriendSelection);
     }
 
     private void openFriendSelection()

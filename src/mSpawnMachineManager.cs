@@ -51,7 +51,7 @@ public class mSpawnMachineManager : MonoBehaviour {
 	/// </summary>
 	private float getCloningTime(int clones){
 		const float min = 1f;
-		float minFromClones = Mathf.Pow((float)clones, 0.7f);
+		float minFromClones = Mathf.Pow(clones, 0.7f);
 		return min + minFromClones;
 	}
 

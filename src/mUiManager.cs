@@ -17,6 +17,6 @@ public class mUiManager : MonoBehaviour {
     }
 
     public void exitPressed() {
-        Singleton<mSceneTransitionManager>.Instance.goToScene(mLobbyNavigator.SCENE_INDEX, new System.Action(mSceneManager.exitFromCoopMission));
+        Singleton<mSceneTransitionManager>.Instance.goToScene(mLobbyNavigator.SCENE_INDEX, mSceneManager.exitFromCoopMission);
     }
 }
