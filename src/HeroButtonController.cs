@@ -50,7 +50,7 @@ public class HeroButtonController : MonoBehaviour {
 	/// <summary>
 	/// Any hero item purchase hides the arrow. The arguments are unused.
 	/// </summary>
-	private void itemPurchased(int arg1, string arg2, int arg3) {
+	private void itemPurchased(int itemId, string type, int price) {
 		if(tutorialArrow.activeInHierarchy) {
 			tutorialArrow.SetActive(false);
 		}

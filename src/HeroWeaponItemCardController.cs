@@ -19,7 +19,7 @@ public class HeroWeaponItemCardController : MonoBehaviour {
 		Singleton<GlobalCallbacksManager>.Instance.onHeroItemPurchased += itemPurchased;
 	}
 
-	void itemPurchased (int arg1, string arg2, int arg3) {
+	void itemPurchased (int itemId, string type, int price) {
 		// Reruns the Awake check so the arrow hides once the first item is bought.
 		Awake();
 	}
