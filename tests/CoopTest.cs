@@ -23,8 +23,6 @@ public abstract class CoopTest : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	protected static GameObject obj(object c, string name) { object v = get(c, name); return v as GameObject ?? ((Component)v).gameObject; }
-	protected static string text(object c, string name) { return ((Text)get(c, name)).text; }
 	protected static float bar(object c, string name) { return ((Component)get(c, name)).transform.localScale.x; }
 
 	/// <summary>Links each empty Inspector field (objects, UI parts, bars, sprites' renderers) to a new child, as the scene does.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,6 +24,9 @@ public abstract class GameTest : IDisposable
 	protected static void set(object o, string name, object v) { field(o, name).SetValue(o, v); }
 
 	protected static object get(object o, string name) { return field(o, name).GetValue(o is Type ? null : o); }
+
+	protected static GameObject obj(object c, string name) { object v = get(c, name); return v as GameObject ?? ((Component)v).gameObject; }
+	protected static string text(object c, string name) { return ((Text)get(c, name)).text; }
 
 	static FieldInfo field(object o, string name)
 	{

@@ -15,9 +15,6 @@ public abstract class MenuTest : GameTest, IDisposable
 		base.Dispose();
 	}
 
-	protected static string text(object o, string name) { return ((Text)get(o, name)).text; }
-	protected static GameObject obj(object o, string name) { return (GameObject)get(o, name); }
-
 	/// <summary>An inactive object with T whose empty object and component fields get child objects;
 	/// the test activates it.</summary>
 	protected static T build<T>() where T : Component

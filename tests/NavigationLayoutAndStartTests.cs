@@ -214,8 +214,8 @@ public class NavigationLayoutAndStartTests : GameTest
 			set(c, "lowMoneyShader", grey);
 			set(c, "lockedText", add<Text>(card, "Locked").gameObject);
 			set(c, "lockedImage", add<Image>(card, "Lock").gameObject);
-			((GameObject)get(c, "lockedText")).SetActive(false);
-			((GameObject)get(c, "lockedImage")).SetActive(false);
+			obj(c, "lockedText").SetActive(false);
+			obj(c, "lockedImage").SetActive(false);
 		});
 		placed<mUnitSelectionManager>(new GameObject("UnitSelection"), c => set(c, "cardTemplate", template));
 		Engine.Step(0.02f);
@@ -223,22 +223,22 @@ public class NavigationLayoutAndStartTests : GameTest
 		mUnitCardManager[] made = cards.GetComponentsInChildren<mUnitCardManager>();
 		Assert.Equal(6, made.Length);
 		mUnitCardManager rifleman = made[0], sniper = made[1], juggernaut = made[4];
-		Assert.Equal("0", ((Text)get(rifleman, "price")).text);
-		Assert.Equal("Rifleman", ((Text)get(rifleman, "unitName")).text);
+		Assert.Equal("0", text(rifleman, "price"));
+		Assert.Equal("Rifleman", text(rifleman, "unitName"));
 		Assert.Equal(new Vector3(0.5f, 0.5f, 1), rifleman.transform.localScale);
 		Assert.True(rifleman.GetComponent<Toggle>().enabled);
 		Assert.Null(((Image)get(rifleman, "img")).material);
 
 		Assert.False(((Text)get(sniper, "price")).transform.parent.gameObject.activeSelf);
-		Assert.True(((GameObject)get(sniper, "lockedText")).activeSelf);
+		Assert.True(obj(sniper, "lockedText").activeSelf);
 		Assert.Same(grey, ((Image)get(sniper, "img")).material);
 		Assert.False(sniper.GetComponent<Toggle>().enabled);
 
-		Assert.Equal("700", ((Text)get(juggernaut, "price")).text);
+		Assert.Equal("700", text(juggernaut, "price"));
 		Assert.True(((Text)get(juggernaut, "price")).transform.parent.gameObject.activeSelf);
 		Assert.Equal(Color.red, ((Text)get(juggernaut, "price")).color);
 		Assert.False(juggernaut.GetComponent<Toggle>().enabled);
-		Assert.False(((GameObject)get(juggernaut, "lockedText")).activeSelf);
+		Assert.False(obj(juggernaut, "lockedText").activeSelf);
 	}
 
 	[Fact]
