@@ -11,7 +11,6 @@ public class mUnitShootingManager : mNetworkBehaviour, mShootable {
     protected mUnitRecorder recorder;
     protected BulletPool<UnitBulletController> bulletPool;
 
-
     protected override void Awake()
     {
         base.Awake();
